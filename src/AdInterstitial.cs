@@ -150,6 +150,10 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void Init()
     {
+        // Home calls this on every visit, after the remote settings are loaded again.
+        this.AdSettingLoad();
+        this.AdInit();
+        this.MovieInit();
     }
 
     /// <summary>
@@ -157,6 +161,18 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     private void OnDestroy()
     {
+        // The SDK events are static, so they would otherwise keep calling this destroyed object.
+        Maio.OnInitialized -= this.MaioInitialized;
+        Maio.OnStartAd -= this.MaioStartAd;
+        Maio.OnFinishedAd -= this.MaioFinishedAd;
+        Maio.OnClickedAd -= this.MaioClickedAd;
+        Maio.OnClosedAd -= this.MaioClosedAd;
+        Maio.OnFailed -= this.MaioFailed;
+        Vungle.adPlayableEvent -= this.OnVungleAdPlayable;
+        Vungle.onAdStartedEvent -= this.OnVungleAdStart;
+        Vungle.onAdFinishedEvent -= this.OnVungleAdFinished;
+        Vungle.onLogEvent -= this.OnVungleAdLogEvent;
+        this.FluctDestroy();
     }
 
     /// <summary>
@@ -164,6 +180,40 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     private void AdInit()
     {
+        this.imobiledata = this.setting.GetImobileInfo;
+
+        // The normal and the stage-select networks are each set up once. UnityAds is set up by
+        // MovieInit; Five and Admob have no interstitial to set up here.
+        foreach (AdInterstitialType type in new HashSet<AdInterstitialType> { this.InterstitialType, this.StageSelectFullType })
+        {
+            switch (type)
+            {
+                case AdInterstitialType.Nend:
+                    this.NendInit();
+                    break;
+                case AdInterstitialType.NendFull:
+                    this.NendFullInit();
+                    break;
+                case AdInterstitialType.GoodAd:
+                    this.GoodAdInit();
+                    break;
+                case AdInterstitialType.Imobile:
+                    this.ImobileNormalInit();
+                    break;
+                case AdInterstitialType.ImobileBig:
+                    this.ImobileBigInit();
+                    break;
+                case AdInterstitialType.ImobileText:
+                    this.ImobileTextPopupInit();
+                    break;
+                case AdInterstitialType.Zucks:
+                    this.ZucksInit();
+                    break;
+                case AdInterstitialType.Fluct:
+                    this.FluctInit();
+                    break;
+            }
+        }
     }
 
     private void AdSettingLoad()
@@ -242,7 +292,7 @@ public class AdInterstitial : Singleton<AdInterstitial> {
                 break;
         }
 
-        this.Log("InterstitialType->" + InterstitialType);
+        this.Log("InterstitialType->" + type);
         return type;
     }
 
@@ -344,6 +394,8 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void NendShow()
     {
+        if (this.nendinste == null) return;
+        this.nendinste.show();
     }
 
     /// <summary>
@@ -443,6 +495,8 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void NendFullShow()
     {
+        if (this.nendfullboard == null) return;
+        this.nendfullboard.show();
     }
 
     /// <summary>
@@ -497,6 +551,7 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void ImobileNormalInit()
     {
+        this.inter = new ImobileAdFullScreen(this.imobiledata.GetNormalSpotID);
     }
 
     /// <summary>
@@ -504,6 +559,8 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void ImobileNormalShow()
     {
+        if (this.inter == null) return;
+        this.inter.Show();
     }
 
     /// <summary>
@@ -511,6 +568,7 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     private void ImobileBigInit()
     {
+        this.biginter = new ImobileAdFullScreen(this.imobiledata.GetBigSpotID);
     }
 
     /// <summary>
@@ -518,6 +576,8 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void ImobileBigShow()
     {
+        if (this.biginter == null) return;
+        this.biginter.Show();
     }
 
     /// <summary>
@@ -525,6 +585,7 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void ImobileTextPopupInit()
     {
+        this.textpop = new ImobileAdFullScreen(this.imobiledata.GetTextPopupSpotID);
     }
 
     /// <summary>
@@ -532,6 +593,8 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void ImobileTextPopupShow()
     {
+        if (this.textpop == null) return;
+        this.textpop.Show();
     }
 
     /// <summary>
@@ -539,6 +602,7 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     private void ZucksInit()
     {
+        this.zucks_inter = new ZucksAdInterstitial(this.setting.GetZucksInfo.GetInterstitialID);
     }
 
     /// <summary>
@@ -546,6 +610,8 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void ZucksShow()
     {
+        if (this.zucks_inter == null) return;
+        this.zucks_inter.Show();
     }
 
 
@@ -555,6 +621,8 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     private void GoodAdInit()
     {
+        GoodAd.Init(this.PlayGoodAdMovie, this.EndedGoodAdMovie);
+        this.isgooad_init = true;
     }
 
     /// <summary>
@@ -562,6 +630,8 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void GoodAdShow()
     {
+        if (!this.isgooad_init) return;
+        GoodAd.Show();
     }
 
     /// <summary>
@@ -704,6 +774,21 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void MovieShow()
     {
+        switch (MovieType)
+        {
+            case AdMovieType.Adfurikun:
+                this.AdfurikunShow();
+                break;
+            case AdMovieType.UnityAds:
+                this.UnityAdsShow_Rewarded();
+                break;
+            case AdMovieType.Maio:
+                this.MaioShow();
+                break;
+            case AdMovieType.Vungle:
+                this.VungleMovieShow();
+                break;
+        }
     }
 
     /// <summary>
@@ -770,6 +855,7 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     private void UnityAdsInit()
     {
+        Advertisement.Initialize(UnityAdsUtility.GameID);
     }
 
     /// <summary>
@@ -777,10 +863,28 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void UnityAdsShow()
     {
+        Advertisement.Show(UnityAdsUtility.VideoPlacement);
     }
 
     public void UnityAdsShow_Rewarded()
     {
+        ShowOptions options = new ShowOptions();
+        options.resultCallback = result =>
+        {
+            switch (result)
+            {
+                case ShowResult.Finished:
+                    this.UnityAdsEventFinished();
+                    break;
+                case ShowResult.Skipped:
+                    this.UnityAdsEventSkipped();
+                    break;
+                case ShowResult.Failed:
+                    this.UnityAdsEventFailed();
+                    break;
+            }
+        };
+        Advertisement.Show(UnityAdsUtility.RewardedPlacement, options);
     }
 
     /// <summary>
@@ -928,6 +1032,19 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     private void MaioInit()
     {
+        // The events are subscribed and the SDK started on the first call only.
+        if (this.ismaioinit) return;
+        this.maio = this.setting.GetMaioInfo;
+
+        Maio.OnInitialized += this.MaioInitialized;
+        Maio.OnStartAd += this.MaioStartAd;
+        Maio.OnFinishedAd += this.MaioFinishedAd;
+        Maio.OnClickedAd += this.MaioClickedAd;
+        Maio.OnClosedAd += this.MaioClosedAd;
+        Maio.OnFailed += this.MaioFailed;
+
+        Maio.Start(this.maio.GetMediaID);
+        this.ismaioinit = true;
     }
 
     /// <summary>
@@ -935,6 +1052,7 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void MaioShow()
     {
+        Maio.Show();
     }
 
     public void MaioShow(string spottag)
@@ -1039,6 +1157,16 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     private void VungleInit()
     {
+        // The events are subscribed and the SDK started on the first call only.
+        if (this.vunglefirstinit) return;
+        this.vunglefirstinit = true;
+
+        Vungle.adPlayableEvent += this.OnVungleAdPlayable;
+        Vungle.onAdStartedEvent += this.OnVungleAdStart;
+        Vungle.onAdFinishedEvent += this.OnVungleAdFinished;
+        Vungle.onLogEvent += this.OnVungleAdLogEvent;
+
+        Vungle.init("vungle-app-id");
     }
 
     /// <summary>
@@ -1112,6 +1240,7 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void VungleMovieShow()
     {
+        Vungle.playAd(this.vungleoptions);
     }
 
 

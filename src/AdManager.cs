@@ -109,37 +109,37 @@ public partial class AdManager : Singleton<AdManager>
     public BannerEvent OnBannerEvent = null;
 
     private AdNendSettings nenddata;
-    private Dictionary<string, NendAdBanner> ntbanners;
-    private Dictionary<string, NendAdBanner> nbbanners;
-    private Dictionary<string, NendAdBanner> nend_rectangles;
+    private Dictionary<string, NendAdBanner> ntbanners = new Dictionary<string, NendAdBanner>();
+    private Dictionary<string, NendAdBanner> nbbanners = new Dictionary<string, NendAdBanner>();
+    private Dictionary<string, NendAdBanner> nend_rectangles = new Dictionary<string, NendAdBanner>();
     private CacheIntCode top;
     private CacheIntCode bottom;
     private CacheIntCode bottomup;
 
     private AdWebViewSettings webviewdata;
-    private Dictionary<string, AdWebViewBanner> wtbanners;
-    private Dictionary<string, AdWebViewBanner> wbbanners;
-    private Dictionary<string, AdWebViewBanner> webview_rectangles;
-    private Dictionary<string, AdWebViewIcon> webview_icons;
+    private Dictionary<string, AdWebViewBanner> wtbanners = new Dictionary<string, AdWebViewBanner>();
+    private Dictionary<string, AdWebViewBanner> wbbanners = new Dictionary<string, AdWebViewBanner>();
+    private Dictionary<string, AdWebViewBanner> webview_rectangles = new Dictionary<string, AdWebViewBanner>();
+    private Dictionary<string, AdWebViewIcon> webview_icons = new Dictionary<string, AdWebViewIcon>();
 
     private AdZucksSettings zucksdata;
-    private Dictionary<string, ZucksAdRelativeBanner> ztbanners;
-    private Dictionary<string, ZucksAdRelativeBanner> zbbanners;
-    private Dictionary<string, ZucksAdRelativeBanner> zucks_rectangles;
+    private Dictionary<string, ZucksAdRelativeBanner> ztbanners = new Dictionary<string, ZucksAdRelativeBanner>();
+    private Dictionary<string, ZucksAdRelativeBanner> zbbanners = new Dictionary<string, ZucksAdRelativeBanner>();
+    private Dictionary<string, ZucksAdRelativeBanner> zucks_rectangles = new Dictionary<string, ZucksAdRelativeBanner>();
 
     private AdImobileSettings imobiledata;
-    private Dictionary<string, ImobileAdBanner> itbanners;
-    private Dictionary<string, ImobileAdBanner> ibbanners;
-    private Dictionary<string, ImobileAdBanner> imobile_rectangles;
+    private Dictionary<string, ImobileAdBanner> itbanners = new Dictionary<string, ImobileAdBanner>();
+    private Dictionary<string, ImobileAdBanner> ibbanners = new Dictionary<string, ImobileAdBanner>();
+    private Dictionary<string, ImobileAdBanner> imobile_rectangles = new Dictionary<string, ImobileAdBanner>();
 
     private AdAdmobSettings admobdata;
-    private Dictionary<string, AdmobBanner> admob_tbanners;
-    private Dictionary<string, AdmobBanner> admob_bbanners;
-    private Dictionary<string, AdmobBanner> admob_rectans;
+    private Dictionary<string, AdmobBanner> admob_tbanners = new Dictionary<string, AdmobBanner>();
+    private Dictionary<string, AdmobBanner> admob_bbanners = new Dictionary<string, AdmobBanner>();
+    private Dictionary<string, AdmobBanner> admob_rectans = new Dictionary<string, AdmobBanner>();
 
-    private Dictionary<string, BannerView> flucttb;
-    private Dictionary<string, BannerView> fluctbb;
-    private Dictionary<string, BannerView> fluctrect;
+    private Dictionary<string, BannerView> flucttb = new Dictionary<string, BannerView>();
+    private Dictionary<string, BannerView> fluctbb = new Dictionary<string, BannerView>();
+    private Dictionary<string, BannerView> fluctrect = new Dictionary<string, BannerView>();
     private FluctFlag fluctflag;
     #endregion
 
@@ -729,6 +729,14 @@ public partial class AdManager : Singleton<AdManager>
 
     protected void NendBannerInit(BannerPoint point)
     {
+        if (MyExtention.HasFlag(point, BannerPoint.TOP))
+        {
+            CreateViews(nenddata.GetTopBannerInfo, "NendAdTopBanner", ntbanners, info => info.GetCallTag, NendBannerSetup);
+        }
+        if (MyExtention.HasFlag(point, BannerPoint.BOTTOM))
+        {
+            CreateViews(nenddata.GetBottomBannerInfo, "NendAdBottomBanner", nbbanners, info => info.GetCallTag, NendBannerSetup);
+        }
     }
 
     private void OnNendFinishLoadBannerAd(object sender, EventArgs args)
@@ -768,7 +776,7 @@ public partial class AdManager : Singleton<AdManager>
     /// <summary>
     /// 錦土のレクチャンの広告を作成する
     /// </summary>
-    private void NendRectangleCreate()
+    private void NendRectangleInit()
     {
         List<AdNendSettings.AdBannerInfo> banners = nenddata.GetRectanInfo;
 
@@ -911,6 +919,14 @@ public partial class AdManager : Singleton<AdManager>
 
     protected void ImobileBannerInit(BannerPoint point)
     {
+        if (MyExtention.HasFlag(point, BannerPoint.TOP))
+        {
+            CreateViews(imobiledata.GetTopBannerInfo, "ImobileAdTopBanner", itbanners, info => info.callTag, (view, info) => view.Init(info));
+        }
+        if (MyExtention.HasFlag(point, BannerPoint.BOTTOM))
+        {
+            CreateViews(imobiledata.GetBottomBannerInfo, "ImobileAdBottomBanner", ibbanners, info => info.callTag, (view, info) => view.Init(info));
+        }
     }
 
     /// <summary>
@@ -1092,6 +1108,14 @@ public partial class AdManager : Singleton<AdManager>
 
     protected void AdmobBannerInit(BannerPoint point)
     {
+        if (MyExtention.HasFlag(point, BannerPoint.TOP))
+        {
+            CreateViews(admobdata.GetTopBannerInfo, "AdmobTopBanner", admob_tbanners, info => info.callTag, (view, info) => view.Init(info, AdSize.Banner, AdPosition.Top));
+        }
+        if (MyExtention.HasFlag(point, BannerPoint.BOTTOM))
+        {
+            CreateViews(admobdata.GetBottomBannerInfo, "AdmobBottomBanner", admob_bbanners, info => info.callTag, (view, info) => view.Init(info, AdSize.Banner, AdPosition.Bottom));
+        }
     }
 
     /// <summary>
@@ -1099,7 +1123,7 @@ public partial class AdManager : Singleton<AdManager>
     /// </summary>
     private void AdmobRectangleInit()
     {
-
+        CreateViews(admobdata.GetRectangleInfo, "AdmobRectangle", admob_rectans, info => info.callTag, (view, info) => view.Init(info, AdSize.MediumRectangle, AdPosition.Center));
     }
 
     /// <summary>
@@ -1152,6 +1176,10 @@ public partial class AdManager : Singleton<AdManager>
     /// </summary>
     public void FiveRectanShow(string adtag)
     {
+        if (Singleton<AdInterstitial>.Instance != null)
+        {
+            Singleton<AdInterstitial>.Instance.FiveRectanShow(adtag);
+        }
     }
 
     /// <summary>
@@ -1196,6 +1224,15 @@ public partial class AdManager : Singleton<AdManager>
 
     protected void WebViewBannerInit(BannerPoint point)
     {
+        // WebviewCreate builds the views registered under each name of that position.
+        if (MyExtention.HasFlag(point, BannerPoint.TOP))
+        {
+            webviewdata.GetTopBannerInfo.ForEach(info => WebviewCreate(info.name));
+        }
+        if (MyExtention.HasFlag(point, BannerPoint.BOTTOM))
+        {
+            webviewdata.GetBottomBannerInfo.ForEach(info => WebviewCreate(info.name));
+        }
     }
 
     /// <summary>
@@ -1215,9 +1252,7 @@ public partial class AdManager : Singleton<AdManager>
                 if (info.name == adtag)
                 {
                     GameObject go = new GameObject();
-                    // The top loop uses the same "webview_bottom" prefix as the bottom loop, so
-                    // top and bottom objects can share a name.
-                    go.name = AdExtensions.StringBuild("webview_bottom", i.ToString("d2"));
+                    go.name = AdExtensions.StringBuild("webview_top", i.ToString("d2"));
                     go.transform.parent = transform;
                     go.transform.position = Vector3.zero;
 
@@ -1265,7 +1300,7 @@ public partial class AdManager : Singleton<AdManager>
     /// <summary>
     /// ウェブビュー広告を作る
     /// </summary>
-    private void WebViewRectangleCreate()
+    private void WebViewRectangleInit()
     {
         for (int i = 0; i < webviewdata.GetRectangleInfo.Count; i++)
         {
@@ -1285,8 +1320,7 @@ public partial class AdManager : Singleton<AdManager>
             }
         }
 
-        // This logs the nend rectangle count, not the webview count.
-        Log("Nend------->Rectangle Init/" + nend_rectangles.Count);
+        Log("WebView------->Rectangle Init/" + webview_rectangles.Count);
     }
 
     /// <summary>
@@ -1398,6 +1432,14 @@ public partial class AdManager : Singleton<AdManager>
     /// </summary>
     protected void ZucksBannerInit(BannerPoint point)
     {
+        if (MyExtention.HasFlag(point, BannerPoint.TOP))
+        {
+            CreateViews(zucksdata.GetTopBannerInfo, "ZucksAdTopBanner", ztbanners, info => info.callTag, ZucksBannerSetup);
+        }
+        if (MyExtention.HasFlag(point, BannerPoint.BOTTOM))
+        {
+            CreateViews(zucksdata.GetBottomBannerInfo, "ZucksAdBottomBanner", zbbanners, info => info.callTag, ZucksBannerSetup);
+        }
     }
     #endregion
 
@@ -1577,6 +1619,21 @@ public partial class AdManager : Singleton<AdManager>
 
     private void FluctBannerLoad(string tag, List<AdBanner> settings, Dictionary<string, BannerView> addlist)
     {
+        for (int i = 0; i < settings.Count; i++)
+        {
+            if (settings[i].name != tag || addlist.ContainsKey(tag))
+            {
+                continue;
+            }
+            BannerView view = new BannerView(settings[i].ID, settings[i].GetSize, settings[i].position);
+            view.OnAdLoaded += FluctHandleAdLoaded;
+            view.OnAdFailedToLoad += FluctHandleAdFailedToLoad;
+            view.OnAdOpening += FluctHandleAdOpened;
+            view.OnAdClosed += FluctHandleAdClosed;
+            view.OnAdLeavingApplication += FluctHandleAdLeftApplication;
+            view.LoadAd(new AdRequest.Builder().Build());
+            addlist.Add(tag, view);
+        }
     }
 
     private void FluctHandleAdLoaded(object sender, EventArgs args)
@@ -1635,10 +1692,40 @@ public partial class AdManager : Singleton<AdManager>
 
     public void FluctBannerShow(BannerPoint point, string tag)
     {
+        if (MyExtention.HasFlag(point, BannerPoint.TOP))
+        {
+            FluctBannerSwtich(tag, "top", flucttb, true);
+        }
+        if (MyExtention.HasFlag(point, BannerPoint.BOTTOM))
+        {
+            FluctBannerSwtich(tag, "bottom", fluctbb, true);
+        }
     }
 
+    /// <summary>
+    /// Shows or hides the views under tag (all for an empty tag). Given a type, a tag not loaded yet
+    /// is loaded first through FluctInit.
+    /// </summary>
     private void FluctBannerSwtich(string tag, string type, Dictionary<string, BannerView> addlist, bool isshow)
     {
+        if (type != null && !string.IsNullOrEmpty(tag) && !addlist.ContainsKey(tag))
+        {
+            FluctInit(tag, type);
+        }
+        foreach (var item in addlist)
+        {
+            if (item.Key == tag || string.IsNullOrEmpty(tag))
+            {
+                if (isshow)
+                {
+                    item.Value.Show();
+                }
+                else
+                {
+                    item.Value.Hide();
+                }
+            }
+        }
     }
 
     /// <summary>
@@ -1651,6 +1738,7 @@ public partial class AdManager : Singleton<AdManager>
 
     public void FluctRectangleShow(string tag)
     {
+        FluctBannerSwtich(tag, "rectangle", fluctrect, true);
     }
 
     /// <summary>
@@ -1676,6 +1764,14 @@ public partial class AdManager : Singleton<AdManager>
 
     private void FluctDestroy()
     {
+        foreach (var views in new[] { flucttb, fluctbb, fluctrect })
+        {
+            foreach (var item in views)
+            {
+                item.Value.Destroy();
+            }
+            views.Clear();
+        }
     }
     #endregion
 

@@ -4,7 +4,7 @@ using UI;
 using UnityEngine;
 
 using EscapeSystem;
-using UI.UIBottombar;
+using static UI.UIBottombar;
 using StageExtension;
 
 public class StageBehavior : MonoBehaviour {
@@ -69,7 +69,7 @@ public class StageBehavior : MonoBehaviour {
 
 		ArrowButtonCheck();
 
-		st_leveltag = SceneMerge.GetActiveSceneID("stage_");
+		st_leveltag = SceneMerge.GetActiveSceneID("st");
 
 		// Close-up show and close events let the fan react when its own close-up opens or closes.
 		manager.OnBgShowEvent += (bgtag) => OnBgShow(bgtag);

@@ -23,6 +23,7 @@ public class UILabelTypewriter : MonoBehaviour
 
     public bool IsPlaying { get; private set; }
     bool isskip = false;
+    IEnumerator playing;
 
     Collider2D coll2d;
     void Awake()
@@ -36,7 +37,7 @@ public class UILabelTypewriter : MonoBehaviour
     {
         if (IsPlaying) return;
         IsPlaying = true;
-        CoroutineCommon.Start(IPlay());
+        CoroutineCommon.Start(playing = IPlay());
     }
 
     private IEnumerator IPlay()
@@ -106,7 +107,7 @@ public class UILabelTypewriter : MonoBehaviour
         }
 
         if (!IsPlaying) return;
-        CoroutineCommon.Stop(IPlay());
+        CoroutineCommon.Stop(playing);
         isskip = true;
         label.text = content;
         IsPlaying = false;

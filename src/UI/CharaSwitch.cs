@@ -6,6 +6,7 @@ namespace UI {
 
 		[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
 		static void Init() {
+			IsChara = PlayerPrefs.GetInt("ischara", 0) == 1;
 		}
 
 		public static void Change() {

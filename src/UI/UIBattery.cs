@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace UI
 {
-    using StatusEx;
-    using UI.DataBase;
-
     /// <summary>
     /// Polls the Android plugin for battery level every three minutes and colours the gauge
     /// accordingly.

@@ -14,6 +14,7 @@ namespace UI {
 
 		public void Init(BaseGameManager _manager) {
 			manager = _manager;
+			buttonevent += manager.GetTextWindow.SerifLabelChange;
 
 			from_point = sliderbutton.from;
 			to_point = sliderbutton.to;

@@ -66,7 +66,7 @@ namespace UI
                 get => buttons[0].activeSelf;
                 set
                 {
-                    for (int i = 0; i < buttons.Count; i++) buttons[i].SetActive(false);
+                    for (int i = 0; i < buttons.Count; i++) buttons[i].SetActive(value);
                 }
             }
         }
@@ -193,14 +193,14 @@ namespace UI
                         var hintandanswer = "ヒント２と答え";
                         dialog.Text = string.Format("動画を視聴して\n{0}を見ますか？", hintandanswer);
                         textcontent.text = string.Empty;
-                        dialog.IsActive = true;
+                        dialog.IsButtonActive = true;
                         dialog.IsActive = true;
                     }
                     else
                     {
                         dialog.Text = "時間をしばらくおいて\n再度ご視聴下さい";
                         textcontent.text = string.Empty;
-                        dialog.IsActive = false;
+                        dialog.IsButtonActive = false;
                         dialog.IsActive = true;
                     }
                 }

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace Ad.Extension
+{
+	/// <summary>
+	/// 広告用のログ出力
+	/// </summary>
+	public static class AdDebug
+	{
+		public static void Log(object message)
+		{
+			Debug.Log(message);
+		}
+
+		public static void LogWarning(object message)
+		{
+			Debug.LogWarning(message);
+		}
+
+		public static void LogError(object message)
+		{
+			Debug.LogError(message);
+		}
+
+		public static void LogFormat(string format, params object[] args)
+		{
+			Debug.Log(string.Format(format, args));
+		}
+	}
+}

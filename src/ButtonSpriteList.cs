@@ -1,0 +1,8 @@
+using System;
+using Malee;
+
+namespace StageExtension {
+	[Serializable]
+	public class ButtonSpriteList : ReorderableArray<ButtonSprite> {
+	}
+}

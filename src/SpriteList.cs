@@ -1,0 +1,9 @@
+using System;
+using Malee;
+using UnityEngine;
+
+namespace StageExtension {
+	[Serializable]
+	public class SpriteList : ReorderableArray<Sprite> {
+	}
+}

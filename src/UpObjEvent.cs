@@ -1,0 +1,7 @@
+namespace EscapeSystem {
+	/// <summary>
+	/// アップ画面のタップオブジェクト。
+	/// </summary>
+	public class UpObjEvent : IObjEvent {
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+using Malee;
+using EscapeSystem;
+
+namespace StageExtension {
+	[Serializable]
+	public class UpObjEventList : ReorderableArray<UpObjEvent> {
+	}
+}

@@ -1,0 +1,84 @@
+// Stand-in for Unity's rendering and animation parts, which draw nothing here: Renderer/SpriteRenderer keep enabled, sprite, colour and
+// sorting; Sprite and Texture are named blanks; TextMesh keeps its text; Animator and Animation record the state played (and print it); ParticleSystem keeps its state.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public int width { get; protected set; }
+		public int height { get; protected set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+	}
+
+	public class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		Sprite() { }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture?.name ?? "", texture = texture, rect = rect };
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled { get; set; } = true;
+		public int sortingOrder { get; set; }
+	}
+
+	public class SpriteRenderer : Renderer
+	{
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
+	}
+
+	// 3D text: keeps its text and colour.
+	public class TextMesh : Component
+	{
+		public string text { get; set; } = "";
+		public Color color { get; set; } = Color.white;
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal string state;
+		public bool IsName(string name) => state == name;
+	}
+
+	// Clips are art: playing a state records its name per layer and prints "[anim] <object>: <state>"; the clip's events are the host's part.
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<int, string> states = new Dictionary<int, string>();
+
+		public void Play(string stateName) => Play(stateName, 0);
+		public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+			states[layer < 0 ? 0 : layer] = stateName;
+			Debug.Log("[anim] " + name + ": " + stateName + (layer > 0 ? " (layer " + layer + ")" : ""));
+		}
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = states.TryGetValue(layerIndex, out var s) ? s : "" };
+	}
+
+	// The legacy Animation plays its clip for a plain fixed length (clips are art, so they have no length of their own).
+	public class Animation : Behaviour
+	{
+		const float ClipLength = 1f;
+		float endTime = -1f;
+		public bool isPlaying => endTime >= 0f && Time.time < endTime;
+		public bool Play() { endTime = Time.time + ClipLength; Debug.Log("[anim] " + name + ": play"); return true; }
+		public void Stop() => endTime = -1f;
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public void Play() => isPlaying = true;
+		public void Stop() => isPlaying = false;
+		// No particles outlive the emitter here: alive while it plays.
+		public bool IsAlive() => isPlaying;
+	}
+}
