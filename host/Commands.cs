@@ -27,8 +27,18 @@ namespace Host
 					EngineLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
 				} else if (word == "look") {
 					Look();
+				} else if (word == "load") {
+					// The engine loads a scene by name (a scene reached only through others, such as ED).
+					SceneManager.LoadScene(arg);
+					EngineLoop.Frame();
 				} else if (word == "tap") {
 					Tap(arg);
+				} else if (word == "mouse") {
+					Mouse(arg);
+				} else if (word == "pause") {
+					// The app goes to the background (true) or comes back (false).
+					EngineLoop.Pause(bool.Parse(arg));
+					EngineLoop.Frame();
 				} else if (word.Contains(".")) {
 					Call(word, arg);
 					EngineLoop.Frame();
@@ -97,12 +107,25 @@ namespace Host
 		public static object Call(string target, string arg)
 		{
 			int dot = target.LastIndexOf('.');
-			var type = FindType(target.Substring(0, dot));
+			// `Type#N.Method`: the Nth active component of that type (scene order), e.g. one level of a list.
+			string typename = target.Substring(0, dot);
+			int nth = 1, hash = typename.IndexOf('#');
+			if (hash > 0) {
+				nth = int.Parse(typename.Substring(hash + 1));
+				typename = typename.Substring(0, hash);
+			}
+			var type = FindType(typename);
 			string method = target.Substring(dot + 1);
 			var comp = AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(type))
-				.FirstOrDefault(c => c != null && (!(c is Behaviour) || ((Behaviour)c).enabled));
+				.Where(c => c != null && (!(c is Behaviour) || ((Behaviour)c).enabled)).Skip(nth - 1).FirstOrDefault();
+			// A persistent call may also target a component on an inactive object.
+			comp = comp ?? AllObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
 			if (comp == null) {
 				throw new ArgumentException("no active " + type.Name);
+			}
+			if (!Pressable(comp.gameObject)) {
+				Console.WriteLine("not pressable: " + comp.gameObject.name);
+				return null;
 			}
 			var candidates = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
 				.Where(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1)).ToList();
@@ -118,6 +141,14 @@ namespace Host
 				Console.WriteLine("= " + result);
 			}
 			return result;
+		}
+
+		// A button takes a press only while its NGUI collider is on, or its uGUI graphic takes raycasts.
+		static bool Pressable(GameObject g)
+		{
+			var ngui = g.GetComponent<UIButton>();
+			var graphic = g.GetComponent<UnityEngine.UI.Graphic>();
+			return (ngui == null || ngui.isEnabled) && (g.GetComponent<UnityEngine.UI.Button>() == null || graphic == null || graphic.raycastTarget);
 		}
 
 		static object Convert(string arg, Type type)
@@ -153,6 +184,48 @@ namespace Host
 			EngineLoop.Frame();
 			Input.ClearTouches();
 			EngineLoop.Frame();
+			// NGUI's UICamera sends OnClick to the tapped collider when its camera draws the UI.
+			if (col != null && cam != null && cam.GetComponent<UICamera>() != null) {
+				foreach (var mb in obj.GetComponents<MonoBehaviour>()) {
+					mb.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(mb, null);
+				}
+				EngineLoop.Frame();
+			}
+		}
+
+		/// <summary>`mouse X Y [up]`: the pointer at that screen point, pressed unless `up`; one frame.</summary>
+		static void Mouse(string arg)
+		{
+			var a = arg.Split(' ');
+			Input.SetMouse(new Vector3(float.Parse(a[0], CultureInfo.InvariantCulture), float.Parse(a[1], CultureInfo.InvariantCulture), 0), a.Length < 3 || a[2] != "up");
+			EngineLoop.Frame();
+		}
+
+		/// <summary>The banners and rectangles that show: AdManager's views by call tag (IsShown of the SDK stand-ins).</summary>
+		static void LookAds(AdManager ads)
+		{
+			foreach (var f in typeof(AdManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)) {
+				if (f.GetValue(ads) is System.Collections.IDictionary views) {
+					foreach (System.Collections.DictionaryEntry view in views) {
+						var shown = view.Value?.GetType().GetProperty("IsShown");
+						if (shown != null && (bool)shown.GetValue(view.Value)) {
+							Console.WriteLine("  ad " + view.Key + ": " + view.Value.GetType().Name);
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>" (alpha A)" for a label faded by its widgets and panels, empty when opaque.</summary>
+		static string Fade(GameObject g)
+		{
+			float alpha = 1f;
+			for (var t = g.transform; t != null; t = t.parent) {
+				foreach (var rect in t.GetComponents<UIRect>()) {
+					alpha *= rect.alpha;
+				}
+			}
+			return alpha < 1f ? " (alpha " + alpha.ToString("0.##", CultureInfo.InvariantCulture) + ")" : "";
 		}
 
 		/// <summary>`look`: what the screen shows.</summary>
@@ -161,13 +234,35 @@ namespace Host
 			Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
 			foreach (var g in AllObjects().Where(g => g.activeInHierarchy)) {
 				foreach (var label in g.GetComponents<UILabel>().Where(l => l.enabled && !string.IsNullOrEmpty(l.text))) {
-					Console.WriteLine("  label " + g.name + ": " + label.text.Replace("\n", " / "));
+					Console.WriteLine("  label " + g.name + ": " + label.text.Replace("\n", " / ") + Fade(g));
 				}
-				foreach (var sprite in g.GetComponents<SpriteRenderer>().Where(s => s.enabled && s.sprite != null)) {
+				var t = g.transform;	// uGUI: shown unless its canvas is off
+				while (t != null && t.GetComponent<Canvas>() == null) t = t.parent;
+				if (t == null || t.GetComponent<Canvas>().enabled) {
+					foreach (var text in g.GetComponents<TMPro.TMP_Text>().Where(x => x.enabled && !string.IsNullOrEmpty(x.text))) {
+						Console.WriteLine("  text " + g.name + ": " + text.text.Replace("\n", " / "));
+					}
+					foreach (var image in g.GetComponents<UnityEngine.UI.Image>().Where(i => i.enabled && i.sprite != null)) {
+						Console.WriteLine("  image " + g.name + ": " + image.sprite.name + (image.color == Color.white ? "" : " (grey)"));
+					}
+				}
+				foreach (var sprite in g.GetComponents<SpriteRenderer>().Where(s => s.enabled && s.sprite != null && s.color.a > 0)) {
 					Console.WriteLine("  sprite " + g.name + ": " + sprite.sprite.name);
 				}
+				foreach (var mesh in g.GetComponents<TextMesh>().Where(m => !string.IsNullOrEmpty(m.text))) {
+					Console.WriteLine("  text " + g.name + ": " + mesh.text);
+				}
 				foreach (var sprite in g.GetComponents<UISprite>().Where(s => s.enabled && !string.IsNullOrEmpty(s.spriteName))) {
-					Console.WriteLine("  sprite " + g.name + ": " + sprite.spriteName);
+					Console.WriteLine("  sprite " + g.name + ": " + sprite.spriteName + Fade(g));
+				}
+				foreach (var sprite in g.GetComponents<UI2DSprite>().Where(s => s.enabled && s.sprite2D != null)) {
+					Console.WriteLine("  sprite " + g.name + ": " + sprite.sprite2D.name + Fade(g));
+				}
+				foreach (var ads in g.GetComponents<AdManager>()) {
+					LookAds(ads);
+				}
+				foreach (var escape in g.GetComponents<AdEscapeBaner>().Where(e => e.IsShow)) {
+					Console.WriteLine("  ad escape banner");
 				}
 			}
 		}

@@ -262,11 +262,11 @@ public class InputEventTrigger : MonoBehaviour
 				// Canceled touches match no branch, so a drag is not ended until a later miss
 				// calls ButtonMoved.
 				if (touch.phase == TouchPhase.Began) {
-					ButtonDown (hit.transform,touch.position);
+					ButtonDown (hit.transform,point);
 				} else if (touch.phase == TouchPhase.Moved) {
 					ButtonMove (hit.transform);
 				} else if (touch.phase == TouchPhase.Ended) {
-					ButtonUp (hit.transform,touch.position);
+					ButtonUp (hit.transform,point);
 				} else if (touch.phase == TouchPhase.Stationary) {
 					// 動かしていない
 					ButtonStay ();

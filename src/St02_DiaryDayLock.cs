@@ -68,16 +68,7 @@ public class St02_DiaryDayLock : MonoBehaviour
 
 		// When the check handler returns false the press does nothing, not even a sound.
 		if (OnPush != null && !OnPush()) return;
-		if (OnSound == null)
-		{
-			AudioController.Play("lock_btn");
-		}
-		else
-		{
-			OnSound();
-		}
 
-		// SpriteChange plays the sound again, so each press triggers it twice.
 		SpriteChange(index);
 	}
 

@@ -7,6 +7,11 @@ namespace Host
 	{
 		public static void RegisterAll()
 		{
+			RegisterStory();
+			RegisterHome();
+			RegisterStage01();
+			RegisterStages2to4();
+			RegisterStages5to8();
 		}
 	}
 }

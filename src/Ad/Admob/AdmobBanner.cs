@@ -11,6 +11,8 @@ namespace Ad.Admob
 	{
 		private BannerView view;
 
+		public bool IsShown { get { return view != null && view.IsShown; } }
+
 		public void Init(AdAdmobSettings.BannerInfo info, AdSize size, AdPosition position)
 		{
 			view = new BannerView(info.ID, size, position);

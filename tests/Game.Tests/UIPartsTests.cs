@@ -1,0 +1,81 @@
+// Issue 10: the remaining UI parts, each through the scene that holds it.
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class UIPartsTests
+	{
+		static T Part<T>(string name) where T : Component => Host.Commands.Find(name).GetComponent<T>();
+
+		[Fact]
+		public void BatteryGaugeShowsTheDeviceLevelAndFollowsIt()
+		{
+			HostRun.Start("Stage01");	// a fresh device: full battery
+			Assert.Contains("label BatteryLabel: 100", HostRun.Do("wait 1", "look"));
+			var gauge = Part<UI2DSprite>("BatteryLevel");
+			Assert.Equal(Color.green, gauge.color);
+			AndroidJavaObject.BatteryLevel = 25;
+			HostRun.Do("wait 170");
+			Assert.Equal("100", Part<UILabel>("BatteryLabel").text);	// read every 3 minutes
+			HostRun.Do("wait 15");
+			Assert.Equal("25", Part<UILabel>("BatteryLabel").text);
+			Assert.Equal(Color.red, gauge.color);
+			Assert.Equal(0.25f, gauge.fillAmount, 3);
+		}
+
+		[Fact]
+		public void JoystickKnobFollowsTheDragWithinItsRadiusAndReturns()
+		{
+			HostRun.Start("Stage01");
+			HostRun.Do("wait 1", "UIJoyStick.set_IsActive true", "UIJoyStick.JoyStickDown");	// before the opening dialogue hides the bottom bar
+			var stick = Part<UIJoyStick>("JoyStick");
+			var knob = stick.JoyStickInfo;
+			var centre = UICamera.mainCamera.WorldToScreenPoint(stick.JoyStickBgInfo.position);
+			HostRun.Do($"mouse {centre.x + 512} {centre.y}");	// 4 units to the right
+			float radius = Part<UIBasicSprite>("JoyStickBg").height * 0.35f;
+			Assert.Equal(radius, knob.localPosition.x, 3);
+			Assert.Equal(0f, knob.localPosition.y, 3);
+			Assert.Equal(1f, stick.Axis.x, 3);
+			HostRun.Do($"mouse {centre.x} {centre.y + 0.1f * 128 * radius}");	// a small drag up stays where dragged
+			Assert.Equal(0.1f, stick.Axis.y, 2);
+			HostRun.Do("UIJoyStick.JoyStickUp", $"mouse {centre.x} {centre.y} up");
+			Assert.Equal(Vector3.zero, knob.localPosition);
+		}
+
+		[Fact]
+		public void StageNumberEffectShowsDigitsPlaysChainsAndTheStageWaitsForIt()
+		{
+			HostRun.Start("Home");
+			var s = HostRun.Do("wait 4", "Home.OnDialogYes", "wait 2", "look");
+			Assert.Contains("[anim] Chains: play", s);
+			Assert.Contains("image StageId1: number_1", s);	// stage 01: ones digit first
+			Assert.Contains("image StageId10: number_0", s);
+			Assert.Equal(1f, CameraFade.Alpha);	// the stage's fade-in waits for the chains
+			var cover = Host.Commands.Find("[CameraFade]").GetComponents<MonoBehaviour>()[0];
+			Assert.Equal(0f, (float)Host.Build.Get(cover, "loadingalpha"));
+			HostRun.Do("wait 2");
+			Assert.False(Host.Commands.Find("Chains").activeSelf);
+			Assert.Equal(0f, CameraFade.Alpha);
+		}
+
+		[Fact]
+		public void ClearDustPlaysItsParticlesWhenShown()
+		{
+			HostRun.Start("Stage01");
+			var dust = Host.Commands.Find("Dust");
+			HostRun.Do("wait 5", "UITextWindow.OnSend", "wait 0.5", "tap 麦茶", "wait 1", "UITextWindow.OnSend", "tap フタ", "UIToolBar.OnUpClose",
+				"tap テーブル", "tap 席1", "tap 席2", "tap 席3", "tap 席4", "UIToolBar.OnBgUpClose",
+				"tap 箸", "wait 1", "UITextWindow.OnSend", "UIToolBar.OnUpClose", "tap テーブル",
+				"tap 席1", "tap 席2", "tap 席3", "tap 席4", "tap 席1", "tap 席3", "tap 席2", "tap 席1",
+				"wait 2", "UITextWindow.OnSend", "wait 2", "UITextWindow.OnSend", "wait 1",
+				"tap おにぎり", "tap おにぎり", "tap お茶", "tap お茶",
+				"tap そうめん", "Stage01.SomenAnimaFinish", "tap そうめん", "Stage01.SomenAnimaFinish", "wait 2", "UITextWindow.OnSend", "wait 2");
+			Assert.False(dust.GetComponent<ParticleSystem>().isPlaying);
+			for (int i = 0; i < 90 && !dust.activeSelf; i++) HostRun.Do(i == 0 ? "UITextWindow.OnSend" : "wait 0.033");
+			Assert.True(dust.activeSelf);
+			Assert.True(dust.GetComponent<ParticleSystem>().isPlaying);
+		}
+	}
+}
