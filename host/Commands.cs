@@ -185,7 +185,7 @@ namespace Host
 			Input.ClearTouches();
 			EngineLoop.Frame();
 			// NGUI's UICamera sends OnClick to the tapped collider when its camera draws the UI.
-			if (col != null && cam != null && cam.GetComponent<UICamera>() != null) {
+			if (col != null && col.enabled && obj.activeInHierarchy && cam != null && cam.GetComponent<UICamera>() != null) {
 				foreach (var mb in obj.GetComponents<MonoBehaviour>()) {
 					mb.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(mb, null);
 				}

@@ -37,7 +37,7 @@ namespace Host
 			}
 			var ui = UIRig.Root();
 			var title = Build.Add<Animator>("title", ui);
-			UIRig.Label("logo", title.gameObject, "あの夏");
+			UIRig.Widget<UISprite>("logo", title.gameObject, true, "logo");
 			foreach (var button in new[] { "はじめから", "つづきから", "ステージセレクト", "他の脱出ゲーム", "不具合報告" }) {
 				UIRig.Label("button_" + button, ui, button);
 			}

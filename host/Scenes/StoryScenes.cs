@@ -35,14 +35,23 @@ namespace Host
 			var ui = UIRig.Root();
 			var credit = FadeIn("Credit", ui, 2f);
 			UIRig.Label("CreditTitle", credit.gameObject, "スタッフ");
-			UIRig.Label("CreditText", credit.gameObject, "あの夏\nThank you for playing!");
+			// The credit message types itself once the credits have faded in (the tween's finish
+			// call); a tap shows it all, the next clears it and its event brings in the buttons.
+			// Its shadow label copies the text as it types.
+			var text = UIRig.Label("CreditText", credit.gameObject);
+			text.gameObject.AddComponent<BoxCollider2D>();
+			var typewriter = Build.Add<UILabelTypewriter>(text.gameObject, ("label", text), ("content", "Thank you for playing!"), ("unityevent", new UnityEngine.Events.UnityEvent()));
+			EventDelegate.Add(credit.onFinished, typewriter.Play);
+			var shadow = UIRig.Label("CreditTextShadow", credit.gameObject);
+			Build.Add<UILabelCopy>(shadow.gameObject, ("label", shadow), ("copybase", text), ("runonce", false));
 			// The review prompt: Review / NotReview (Result.OnReview, Result.OnNotReview).
 			var review = Build.Obj("ReviewPrompt", ui);
 			UIRig.Label("ReviewText", review, "レビューをお願いします");
 			StoryButtons(review, "Review", "NotReview");
 			var gui = FadeIn("GUI", ui, 0.5f);
 			StoryButtons(gui.gameObject, "Home", "Select", "Mail");
-			Build.Add<Result>("Result", null, ("credit", credit), ("review", review), ("gui", gui));
+			var result = Build.Add<Result>("Result", null, ("credit", credit), ("review", review), ("gui", gui));
+			((UnityEngine.Events.UnityEvent)Build.Get(typewriter, "unityevent")).AddListener(result.OnNotReview);
 		}
 
 		/// <summary>A panel held transparent until its tween is played forward.</summary>

@@ -77,5 +77,20 @@ namespace Game.Tests
 			Assert.True(dust.activeSelf);
 			Assert.True(dust.GetComponent<ParticleSystem>().isPlaying);
 		}
+
+		[Fact]
+		public void CreditTypewriterTypesShowsAllOnTapThenClearsAndRaisesItsEvent()
+		{
+			HostRun.Start("Result");
+			var typed = HostRun.Do("wait 4.5", "look");
+			Assert.Contains("label CreditText: Thank y", typed);
+			Assert.DoesNotContain("Thank you for playing!", typed);
+			Assert.Contains("label CreditTextShadow: Thank y", typed);	// the copy follows its base
+			Assert.Contains("label CreditText: Thank you for playing!", HostRun.Do("tap CreditText", "look"));
+			var cleared = HostRun.Do("tap CreditText", "wait 1", "look");
+			Assert.DoesNotContain("label CreditText:", cleared);
+			Assert.DoesNotContain("ReviewText", cleared);	// its event: Result.OnNotReview
+			Assert.Contains("sprite Home: btn_home\n", cleared.Replace("\r", ""));
+		}
 	}
 }
