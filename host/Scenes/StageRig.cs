@@ -86,6 +86,11 @@ namespace Host
 			var menubody = Build.Obj("MenuBody", menu, false);
 			menubody.AddComponent<BoxCollider2D>().size = new Vector2(6, 10);	// the open menu takes every touch
 			Menu = Build.Add<UIMenu>(menu, ("body", menubody));
+			// The menu's portrait switch: a slider knob tweened between its two ends (UICharaSwitchButton.OnHintSlider).
+			var knob = Sprite("CharaSwitchKnob", menubody, "btn_slider", -0.5f, -3f);
+			var slide = Build.Add<TweenPosition>(knob.gameObject, ("from", new Vector3(-0.5f, -3f, 0)), ("to", new Vector3(0.5f, -3f, 0)), ("duration", 0.2f));
+			slide.enabled = false;
+			Build.Add<UICharaSwitchButton>("CharaSwitch", menubody, ("sliderbutton", slide));
 			var clear = Build.Obj("StageClear", UIRoot);
 			var clearbody = Build.Obj("ClearBody", clear, false);
 			clearbody.AddComponent<BoxCollider2D>().size = new Vector2(6, 10);

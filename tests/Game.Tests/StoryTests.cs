@@ -121,5 +121,21 @@ namespace Game.Tests
 			Assert.Equal("face_主人公_笑顔", img.transform.Find("Face").GetComponent<UI2DSprite>().sprite2D.name);
 			Assert.False(Find("Chara_right").activeSelf);
 		}
+
+		[Fact]
+		public void MenuPortraitSwitchShowsThePortraitAtOnceAndSavesTheChoice()
+		{
+			Start("Stage01");
+			Do("wait 5");
+			Assert.Equal("冒頭", Line());
+			Assert.False(Find("Chara_left").activeSelf);
+			Do("UIToolBar.OnMenu", "UICharaSwitchButton.OnHintSlider");
+			Assert.Equal(1, PlayerPrefs.GetInt("ischara"));
+			Assert.True(Find("Chara_left").activeSelf);
+			Assert.Equal("冒頭", Line("LabelChara"));
+			Do("UICharaSwitchButton.OnHintSlider");
+			Assert.Equal(0, PlayerPrefs.GetInt("ischara"));
+			Assert.False(Find("Chara_left").activeSelf);
+		}
 	}
 }
