@@ -394,7 +394,6 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void NendShow()
     {
-        if (this.nendinste == null) return;
         this.nendinste.show();
     }
 
@@ -495,7 +494,6 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void NendFullShow()
     {
-        if (this.nendfullboard == null) return;
         this.nendfullboard.show();
     }
 
@@ -559,7 +557,6 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void ImobileNormalShow()
     {
-        if (this.inter == null) return;
         this.inter.Show();
     }
 
@@ -576,7 +573,6 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void ImobileBigShow()
     {
-        if (this.biginter == null) return;
         this.biginter.Show();
     }
 
@@ -593,7 +589,6 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void ImobileTextPopupShow()
     {
-        if (this.textpop == null) return;
         this.textpop.Show();
     }
 
@@ -610,7 +605,6 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void ZucksShow()
     {
-        if (this.zucks_inter == null) return;
         this.zucks_inter.Show();
     }
 
@@ -630,7 +624,6 @@ public class AdInterstitial : Singleton<AdInterstitial> {
     /// </summary>
     public void GoodAdShow()
     {
-        if (!this.isgooad_init) return;
         GoodAd.Show();
     }
 

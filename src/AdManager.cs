@@ -1252,7 +1252,9 @@ public partial class AdManager : Singleton<AdManager>
                 if (info.name == adtag)
                 {
                     GameObject go = new GameObject();
-                    go.name = AdExtensions.StringBuild("webview_top", i.ToString("d2"));
+                    // The top loop uses the same "webview_bottom" prefix as the bottom loop, so
+                    // top and bottom objects can share a name.
+                    go.name = AdExtensions.StringBuild("webview_bottom", i.ToString("d2"));
                     go.transform.parent = transform;
                     go.transform.position = Vector3.zero;
 

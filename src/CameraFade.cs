@@ -17,7 +17,6 @@ public static class CameraFade
 	private class Cover : MonoBehaviour
 	{
 		public float alpha;
-		public Color color = Color.black;
 		public float loadingalpha;
 		public bool islock;
 		public int running;
@@ -98,7 +97,6 @@ public static class CameraFade
 	private static IEnumerator ITrans(float time, string scenename, float wait){
 		Cover host = Host;
 		host.running++;
-		host.color = Color.black;
 		yield return IFade (1f, time);
 		host.loadingalpha = 1f;
 		SceneManager.LoadScene (scenename);
@@ -117,7 +115,6 @@ public static class CameraFade
 	private static IEnumerator ITrans(float time, float wait, Color color, Action action){
 		Cover host = Host;
 		host.running++;
-		host.color = color;
 		yield return IFade (1f, time);
 		if (action != null) {
 			action ();

@@ -129,12 +129,14 @@ public class Home : MonoBehaviour
 	}
 
 	private IEnumerator IOnButton(string scenename,bool isstart=false){
-		// Hides whichever banner AdShow displayed.
-		if (Act.ActData.GetString ("adenable") == "adon") {
-			escape.Hide ();
-		} else if (Singleton<AdManager>.Instance != null) {
-			// バナー非表示
-			Singleton<AdManager>.Instance.BannerHide (string.Empty);
+		if (Singleton<AdManager>.Instance != null) {
+			// Hides whichever banner AdShow displayed.
+			if (Act.ActData.GetString ("adenable") == "adon") {
+				escape.Hide ();
+			} else {
+				// バナー非表示
+				Singleton<AdManager>.Instance.BannerHide (string.Empty);
+			}
 		}
 		AudioObject audio = AudioController.Play (isstart ? "bell" : "btn");
 		// Waits for the click sound to finish, or 0.2 s if nothing played.

@@ -25,8 +25,6 @@ namespace UI
 		Action fadeend = null;
 		bool istap = false;
 
-		public bool IsActive => body.activeSelf;
-
 		public void FadeInit(float time, Action callback)
 		{
 			fadetime = time;

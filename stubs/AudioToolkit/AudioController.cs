@@ -1,6 +1,5 @@
 // Stand-in for the audio toolkit's AudioController: there are no clips, so playing prints the audio id and returns an AudioObject
 // of a fixed length (1 s) that counts as playing until that time has passed or it is stopped. Music plays until stopped.
-// CurrentMusic (the playing music id, or null) is an extra for inspection.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,11 +9,6 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
 
 	readonly List<AudioObject> playing = new List<AudioObject>();
 	AudioObject music;
-
-	public static string CurrentMusic
-	{
-		get { var m = Instance.music; return m != null && m.IsPlaying() ? m.audioID : null; }
-	}
 
 	public static AudioObject Play(string audioID)
 	{

@@ -32,8 +32,6 @@ public class AudioObject
 		return !stopped && (ismusic || Time.time < starttime + clipLength);
 	}
 
-	public void Stop() { Stop(0f); }
-
 	public void Stop(float fadeOutLength)
 	{
 		if (!IsPlaying()) return;

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class Maio
 {
-	public enum FailReason { Unknown, AdStockOut, NetworkConnection, NetworkClient, NetworkServer, Sdk, DownloadCancelled, VideoPlayback }
+	public enum FailReason { AdStockOut, NetworkConnection, NetworkClient, NetworkServer, Sdk, DownloadCancelled, VideoPlayback }
 
 	private const string ZoneId = "maio-zone";
 	private static bool isstarted;

@@ -22,15 +22,6 @@ public class EventDelegate
 		foreach (var del in list.ToArray()) if (del != null) del.Execute();
 	}
 
-	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return null;
-		list.Clear();
-		var del = new EventDelegate(callback);
-		list.Add(del);
-		return del;
-	}
-
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
 	{
 		if (list == null) return null;

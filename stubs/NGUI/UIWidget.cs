@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIWidget: a rectangle drawn on a panel; keeps its colour (and so alpha), depth, size and pivot.
+// Stand-in for NGUI's UIWidget: a rectangle drawn on a panel; keeps its colour (and so alpha), size and pivot.
 using UnityEngine;
 
 public class UIWidget : UIRect
@@ -9,13 +9,9 @@ public class UIWidget : UIRect
 	[SerializeField] protected Pivot mPivot = Pivot.Center;
 	[SerializeField] protected int mWidth = 100;
 	[SerializeField] protected int mHeight = 100;
-	[SerializeField] protected int mDepth = 0;
 
 	public Color color { get { return mColor; } set { mColor = value; } }
 	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
-	public int depth { get { return mDepth; } set { mDepth = value; } }
-	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
-	public virtual int width { get { return mWidth; } set { mWidth = value; } }
 	public virtual int height { get { return mHeight; } set { mHeight = value; } }
 
 	// Pivot as a fraction of the size: (0,0) bottom-left, (1,1) top-right.

@@ -7,7 +7,7 @@ namespace NendUnityPlugin.AD.FullBoard
 {
 	public class NendAdFullBoard
 	{
-		public enum FullBoardAdErrorType { FailedAdRequest, InvalidAdSpaces, FailedDownloadImage }
+		public enum FullBoardAdErrorType { FailedAdRequest }
 
 		public string apiKey;
 		public int spotID;

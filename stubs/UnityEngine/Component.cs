@@ -13,11 +13,8 @@ namespace UnityEngine
 		public bool CompareTag(string t) => gameObject_.tag == t;
 
 		public T GetComponent<T>() => gameObject_.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject_.GetComponent(type);
 		public T[] GetComponents<T>() => gameObject_.GetComponents<T>();
 		public T GetComponentInChildren<T>() => gameObject_.GetComponentInChildren<T>(false);
-		public T GetComponentInChildren<T>(bool includeInactive) => gameObject_.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>() => gameObject_.GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject_.GetComponentsInChildren<T>(includeInactive);
 	}
 
@@ -58,15 +55,6 @@ namespace UnityEngine
 		{
 			foreach (var co in EngineLoop.coroutines.ToArray())
 				if (co.owner == this && co.root == routine) co.Stop();
-		}
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null && routine.owner == this) routine.Stop();
-		}
-		public void StopAllCoroutines()
-		{
-			foreach (var co in EngineLoop.coroutines.ToArray())
-				if (co.owner == this) co.Stop();
 		}
 	}
 }

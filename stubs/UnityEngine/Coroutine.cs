@@ -1,4 +1,4 @@
-// Stand-in for Unity's coroutines: Coroutine and the yield instructions (WaitForSeconds, WaitForSecondsRealtime, WaitWhile, WaitUntil,
+// Stand-in for Unity's coroutines: Coroutine and the yield instructions (WaitForSeconds, WaitWhile, WaitUntil,
 // CustomYieldInstruction, AsyncOperation). A coroutine is a stack of enumerators stepped once a frame by EngineLoop.
 using System;
 using System.Collections;
@@ -88,14 +88,6 @@ namespace UnityEngine
 		internal readonly float seconds;
 		internal float until;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float until;
-		public float waitTime { get; }
-		public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting => Time.realtimeSinceStartup + 1e-4f < until;
 	}
 
 	public abstract class CustomYieldInstruction : IEnumerator

@@ -24,10 +24,8 @@ namespace UnityEngine
 		}
 
 		public Transform transform => tr;
-		public GameObject gameObject => this;
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-		public bool CompareTag(string t) => tag == t;
 		public bool activeSelf => activeSelf_;
 		public bool activeInHierarchy => !destroyed && activeSelf_ && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
 		public SceneManagement.Scene scene => new SceneManagement.Scene(tr.root.gameObject.keep ? "DontDestroyOnLoad" : SceneManagement.SceneManager.activeName);
@@ -58,7 +56,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c));
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
 		public Component GetComponentInChildren(Type type, bool includeInactive = false)
 		{

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -19,7 +19,6 @@ namespace UnityEngine
 		static bool pressed, pressedLastFrame, down, up;
 
 		public static Touch[] touches => touchList.ToArray();
-		public static int touchCount => touchList.Count;
 		public static Touch GetTouch(int index) => touchList[index];
 		public static Vector3 mousePosition { get; private set; }
 		public static bool GetMouseButton(int button) => button == 0 && pressed;

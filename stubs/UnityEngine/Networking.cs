@@ -18,15 +18,12 @@ namespace UnityEngine.Networking
 
 	public class UnityWebRequest : IDisposable
 	{
-		public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+		public enum Result { InProgress, Success, ConnectionError }
 
 		public string url { get; set; }
 		public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
 		public Result result { get; private set; } = Result.InProgress;
 		public string error { get; private set; }
-		public bool isDone => result != Result.InProgress;
-		public bool isNetworkError => result == Result.ConnectionError;
-		public bool isHttpError => result == Result.ProtocolError;
 
 		public UnityWebRequest(string url) { this.url = url; }
 		public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri);

@@ -27,7 +27,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
 
 		// Destroy takes effect at the end of the frame.
 		public static void Destroy(Object obj)
@@ -60,7 +59,6 @@ namespace UnityEngine
 		}
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
 		// Clones the whole GameObject (or the GameObject of a component): objects, components and their serialized fields,
 		// with references to objects inside the cloned hierarchy pointed at their copies. Awake/OnEnable run after the copy.

@@ -42,7 +42,6 @@ namespace UnityEngine
 		public Transform transform => collider != null ? collider.transform : null;
 		public Vector2 point { get; internal set; }
 		public float distance { get; internal set; }
-		public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 	}
 
 	public static class Physics2D
@@ -60,7 +59,6 @@ namespace UnityEngine
 			Colliders(layerMask).Where(c => c.Contains(point)).OrderBy(c => c.transform.position.z).FirstOrDefault();
 
 		// A ray starting inside a collider hits it at distance 0.
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
@@ -75,7 +73,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		public int value { get; set; }
-		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 		public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
@@ -109,7 +106,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.PositiveInfinity, DefaultRaycastLayers);
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray, out hit, maxDistance, DefaultRaycastLayers);
 		// The nearest enabled BoxCollider of an active object along the ray (boxes are axis-aligned in world space).
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)

@@ -6,13 +6,10 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public int width { get; protected set; }
-		public int height { get; protected set; }
 	}
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
 	public class Sprite : Object
@@ -26,7 +23,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
-		public int sortingOrder { get; set; }
 	}
 
 	public class SpriteRenderer : Renderer
@@ -39,13 +35,6 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text { get; set; } = "";
-		public Color color { get; set; } = Color.white;
-	}
-
-	public struct AnimatorStateInfo
-	{
-		internal string state;
-		public bool IsName(string name) => state == name;
 	}
 
 	// Clips are art: playing a state records its name per layer and prints "[anim] <object>: <state>"; the clip's events are the host's part.
@@ -60,7 +49,6 @@ namespace UnityEngine
 			states[layer < 0 ? 0 : layer] = stateName;
 			Debug.Log("[anim] " + name + ": " + stateName + (layer > 0 ? " (layer " + layer + ")" : ""));
 		}
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = states.TryGetValue(layerIndex, out var s) ? s : "" };
 	}
 
 	// The legacy Animation plays its clip for a plain fixed length (clips are art, so they have no length of their own).
@@ -70,7 +58,6 @@ namespace UnityEngine
 		float endTime = -1f;
 		public bool isPlaying => endTime >= 0f && Time.time < endTime;
 		public bool Play() { endTime = Time.time + ClipLength; Debug.Log("[anim] " + name + ": play"); return true; }
-		public void Stop() => endTime = -1f;
 	}
 
 	public class ParticleSystem : Component

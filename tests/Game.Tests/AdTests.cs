@@ -61,7 +61,7 @@ namespace Game.Tests
 				Assert.Contains("IsAd---->True", output);
 				Assert.Contains("ZucksAdBottomBanner------->Init/1", output);
 				Assert.Equal((AdBannerType.WebView, AdBannerType.Zucks, AdRectangleType.Imobile), (Ads.TopBannerType, Ads.BottomBannerType, Ads.RectangleType));
-				Assert.NotNull(Host.Commands.Find("webview_top00").GetComponent<Ad.WebView.AdWebViewBanner>());
+				Assert.NotNull(Host.Commands.Find("webview_bottom00").GetComponent<Ad.WebView.AdWebViewBanner>());
 			}
 		}
 

@@ -20,7 +20,6 @@ namespace AdSettings.WebView
 		public class IconInfo
 		{
 			public string name;
-			public string url;
 		}
 
 		[SerializeField]
