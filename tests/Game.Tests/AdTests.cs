@@ -116,14 +116,7 @@ namespace Game.Tests
 				using (new Settings(("top_bannermode", network), ("bottom_bannermode", network))) {
 					// Stage 1 played to its last line (as Stage01Tests plays it).
 					HostRun.Start("Stage01");
-					HostRun.Do("wait 5", "UITextWindow.OnSend", "wait 0.5",
-						"tap 麦茶", "wait 1", "UITextWindow.OnSend", "tap フタ", "UIToolBar.OnUpClose",
-						"tap テーブル", "tap 席1", "tap 席2", "tap 席3", "tap 席4", "UIToolBar.OnBgUpClose",
-						"tap 箸", "wait 1", "UITextWindow.OnSend", "UIToolBar.OnUpClose", "tap テーブル",
-						"tap 席1", "tap 席2", "tap 席3", "tap 席4", "tap 席1", "tap 席3", "tap 席2", "tap 席1",
-						"wait 2", "UITextWindow.OnSend", "wait 2", "UITextWindow.OnSend", "wait 1",
-						"tap おにぎり", "tap おにぎり", "tap お茶", "tap お茶",
-						"tap そうめん", "Stage01.SomenAnimaFinish", "tap そうめん", "Stage01.SomenAnimaFinish", "wait 2", "UITextWindow.OnSend", "wait 2");
+					HostRun.Do(HostRun.Stage01ToClosingLine);
 					string look = HostRun.Do("look");
 					Assert.Contains("ad 上段バナー", look);
 					Assert.Contains("ad 下段バナー", look);

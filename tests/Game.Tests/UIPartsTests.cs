@@ -65,13 +65,7 @@ namespace Game.Tests
 		{
 			HostRun.Start("Stage01");
 			var dust = Host.Commands.Find("Dust");
-			HostRun.Do("wait 5", "UITextWindow.OnSend", "wait 0.5", "tap 麦茶", "wait 1", "UITextWindow.OnSend", "tap フタ", "UIToolBar.OnUpClose",
-				"tap テーブル", "tap 席1", "tap 席2", "tap 席3", "tap 席4", "UIToolBar.OnBgUpClose",
-				"tap 箸", "wait 1", "UITextWindow.OnSend", "UIToolBar.OnUpClose", "tap テーブル",
-				"tap 席1", "tap 席2", "tap 席3", "tap 席4", "tap 席1", "tap 席3", "tap 席2", "tap 席1",
-				"wait 2", "UITextWindow.OnSend", "wait 2", "UITextWindow.OnSend", "wait 1",
-				"tap おにぎり", "tap おにぎり", "tap お茶", "tap お茶",
-				"tap そうめん", "Stage01.SomenAnimaFinish", "tap そうめん", "Stage01.SomenAnimaFinish", "wait 2", "UITextWindow.OnSend", "wait 2");
+			HostRun.Do(HostRun.Stage01ToClosingLine);
 			Assert.False(dust.GetComponent<ParticleSystem>().isPlaying);
 			for (int i = 0; i < 90 && !dust.activeSelf; i++) HostRun.Do(i == 0 ? "UITextWindow.OnSend" : "wait 0.033");
 			Assert.True(dust.activeSelf);
