@@ -261,6 +261,9 @@ namespace Host
 				foreach (var ads in g.GetComponents<AdManager>()) {
 					LookAds(ads);
 				}
+				foreach (var web in g.GetComponents<UniWebView>().Where(w => w.IsShown)) {
+					Console.WriteLine("  webview " + web.Url);
+				}
 				foreach (var escape in g.GetComponents<AdEscapeBaner>().Where(e => e.IsShow)) {
 					Console.WriteLine("  ad escape banner");
 				}

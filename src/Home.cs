@@ -123,9 +123,14 @@ public class Home : MonoBehaviour
 		string url = string.Empty;
 		url = "https://other-games.example/";
 
-		// isotherescape is never reset, so start and stage select stay blocked for the rest of
-		// this scene.
 		Application.OpenURL (url);
+	}
+
+	// 他の脱出ゲームのリンクから戻ったら、最初から・ステージ選択を受け付ける
+	private void OnApplicationPause(bool pause){
+		if (!pause) {
+			isotherescape = false;
+		}
 	}
 
 	private IEnumerator IOnButton(string scenename,bool isstart=false){

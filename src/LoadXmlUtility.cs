@@ -27,6 +27,10 @@ public static class LoadXmlUtility
 			}
 			Act.ActData.Datas.Clear ();
 			ReadTo (request.downloadHandler.text, Act.ActData.Datas);
+			// サーバー確認済みを次のシーン（Home）に伝える（起動につき一度）
+			if (!isloaded) {
+				BlackBord.SetBool ("transit_severcheck", true);
+			}
 			isloaded = true;
 		}
 	}

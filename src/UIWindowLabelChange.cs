@@ -15,7 +15,7 @@ public class UIWindowLabelChange : MonoBehaviour
     UITextWindowLabel label_nonechara;
 
     /// <summary>
-    /// Reading this copies text into the active label and hides the other one, so a mode switch
+    /// Reading this moves text into the active label and hides the other one, so a mode switch
     /// keeps the current line.
     /// </summary>
     public UI.UITextWindowLabel Label
@@ -25,6 +25,7 @@ public class UIWindowLabelChange : MonoBehaviour
             if(CharaSwitch.IsChara)
             {
                 label_chara.Label = label_nonechara.Label; ;
+                label_nonechara.Label = string.Empty;
 
                 label_nonechara.IsActive = false;
                 return label_chara;
@@ -32,6 +33,7 @@ public class UIWindowLabelChange : MonoBehaviour
             else
             {
                 label_nonechara.Label = label_chara.Label;
+                label_chara.Label = string.Empty;
 
                 label_chara.IsActive = false;
                 return label_nonechara;

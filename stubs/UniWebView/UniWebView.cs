@@ -4,6 +4,7 @@ using UnityEngine;
 public class UniWebView : MonoBehaviour
 {
 	public string Url { get; private set; }
+	public bool IsShown { get; private set; }
 
 	public void Load(string url)
 	{
@@ -14,12 +15,14 @@ public class UniWebView : MonoBehaviour
 	public bool Show()
 	{
 		Debug.Log("[webview] show " + Url);
+		IsShown = true;
 		return true;
 	}
 
 	public bool Hide()
 	{
 		Debug.Log("[webview] hide " + Url);
+		IsShown = false;
 		return true;
 	}
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using Ad.Extension;
 using UnityEngine;
 using Xunit;
@@ -78,9 +77,13 @@ namespace Game.Tests
 		public void HomeBanner_ShowsTheTopBannerOnHomeAndHidesItOnLeaving()
 		{
 			using (new Settings(("adenable", "adoff"))) {
+				// Home again after the launch page (which shows the escape banner).
 				Home();
-				Assert.Contains("ad 上段バナー: NendAdBanner", HostRun.Do("look"));
-				Assert.DoesNotContain("下段バナー", HostRun.Do("look"));
+				string look = HostRun.Do("Home.OnActPackageClose", "Home.OnStageSelect", "wait 3", "UIStageSelect.OnHome", "wait 4", "look");
+				look = look.Substring(look.IndexOf("[scene] -> Home"));
+				Assert.DoesNotContain("escape banner", look);
+				Assert.Contains("ad 上段バナー: NendAdBanner", look);
+				Assert.DoesNotContain("下段バナー", look);
 				string output = HostRun.Do("Home.OnStageSelect");
 				Assert.Contains("[ad] nend banner NendAdTopBanner00 (spot 101) hide", output);
 				Assert.DoesNotContain("ad 上段バナー", HostRun.Do("look"));

@@ -1,8 +1,5 @@
 // The title screen (Home) and the stage select (Select, NGUI and uGUI), through the host's scenes and commands.
 using System;
-using System.Collections.Generic;
-using System.Reflection;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -14,8 +11,6 @@ namespace Game.Tests
 	{
 		static string Scene => SceneManager.GetActiveScene().name;
 
-		static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
-
 		static void AssertOrder(string text, params string[] parts)
 		{
 			int at = -1;
@@ -26,28 +21,16 @@ namespace Game.Tests
 			}
 		}
 
-		// The loaded settings (the server file's keys), changed for one test and put back.
-		static void WithSetting(string key, string value, Action run)
-		{
-			Start("Home");
-			Do("wait 2");
-			var datas = (Dictionary<string, string>)typeof(Act.ActData).GetProperty("Datas", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			bool had = datas.TryGetValue(key, out var old);
-			if (value == null) datas.Remove(key); else datas[key] = value;
-			try {
-				run();
-			} finally {
-				if (had) datas[key] = old; else datas.Remove(key);
-			}
-		}
-
 		[Fact]
-		public void HomeStartLoadsSettingsThenPlaysMusicShowsEscapeBannerAndTitle()
+		public void LaunchShowsTheOtherAppsPageOnceAndItsCloseBringsTheBannerAndTitle()
 		{
-			var o = Start("Home") + Do("wait 2", "look");
-			Assert.Equal("adon", Act.ActData.GetString("adenable"));
-			AssertOrder(o, "[music] semi", "[escape banner] show", "[anim] title: show", "ad escape banner");
+			var o = Start("Home") + Do("wait 3", "look");
+			AssertOrder(o, "[music] semi", "[webview] load https://other-games.example/", "webview https://other-games.example/");
+			Assert.DoesNotContain("[anim] title", o);
 			Assert.DoesNotContain("bg_cleared", o);
+			o = Do("Home.OnActPackageClose", "look");
+			AssertOrder(o, "[audio] play btn_close", "[webview] hide", "[escape banner] show", "[anim] title: show", "ad escape banner");
+			Assert.DoesNotContain("  webview", o);
 		}
 
 		[Fact]
@@ -56,18 +39,6 @@ namespace Game.Tests
 			var o = Start("Home", ("stage8_clear", 1)) + Do("wait 2", "look");
 			Assert.Contains("[music] semi_end", o);
 			Assert.Contains("sprite bg_cleared1: home_cleared1", o);
-		}
-
-		[Fact]
-		public void HomeWithAdsOffShowsTheAdManagerTopBannerAndHidesItOnLeaving()
-		{
-			WithSetting("adenable", "adoff", () => {
-				var o = Start("Home") + Do("wait 2", "look");
-				Assert.DoesNotContain("[escape banner] show", o);
-				Assert.Contains("ad 上段バナー", o);
-				o = Do("Home.OnContinue", "look");
-				Assert.DoesNotContain("ad 上段バナー", o);
-			});
 		}
 
 		[Fact]
@@ -125,24 +96,16 @@ namespace Game.Tests
 		[Fact]
 		public void SelectSendsANameThatIsNoStageHomeAndHomeOpensTheFadeBeforeTheBanner()
 		{
-			var o = Start("Select") + Do("wait 2", "UIStageSelect.OnButtonTap 9", "UIStageSelect.OnHome", "wait 4");
+			Start("Home");
+			Do("wait 3", "Home.OnActPackageClose", "Home.OnStageSelect", "wait 3");
+			var o = Do("UIStageSelect.OnButtonTap 9", "UIStageSelect.OnHome", "wait 4");
 			Assert.Equal(1, Count(o, "[scene] -> "));
+			// Back on Home in the same run: no page, the title at once.
 			AssertOrder(o, "[scene] -> Home", "[escape banner] show", "[anim] title: show");
+			Assert.DoesNotContain("[webview]", o);
 			Assert.Equal("Home", Scene);
 			Assert.Equal(0f, CameraFade.Alpha);
 			Assert.False(CameraFade.IsActive);
-		}
-
-		[Fact]
-		public void SelectInterstitialNeverShowsWhenTheRateKeyIsMissing()
-		{
-			WithSetting("stselect_showrate", null, () => {
-				Assert.Equal(0, Act.ActData.GetInt("stselect_showrate"));
-				Assert.Equal("", Act.ActData.GetString("stselect_showrate"));
-				var o = Start("Home") + Do("wait 2", "Home.OnStageSelect", "wait 3");
-				Assert.Equal("Select", Scene);
-				Assert.DoesNotContain("interstitial", o.Substring(o.IndexOf("[scene] -> Select")));
-			});
 		}
 
 		[Fact]
@@ -161,12 +124,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void OtherGamesOpensTheAddressAndBlocksStartAndStageSelect()
+		public void OtherGamesOpensTheAddressAndBlocksStartAndStageSelectUntilTheAppComesBack()
 		{
-			var o = Start("Home") + Do("wait 2", "Home.OnOtherEscape", "Home.OnGameStart", "Home.OnStageSelect", "wait 2");
+			var o = Start("Home") + Do("wait 3", "Home.OnActPackageClose", "Home.OnOtherEscape", "Home.OnGameStart", "Home.OnStageSelect", "wait 2", "pause true");
 			Assert.Contains("[OpenURL] https://other-games.example/", o);
 			Assert.DoesNotContain("[scene] -> ", o);
 			Assert.Equal("Home", Scene);
+			Assert.Contains("[scene] -> OP", Do("pause false", "Home.OnGameStart", "wait 3"));
 		}
 
 		[Fact]

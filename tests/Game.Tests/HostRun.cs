@@ -1,17 +1,23 @@
 // Test helper: starts a scene the way the host does and runs the host's typed commands, returning
-// what they printed.
+// what they printed; and the few reads of the scene that the tests share.
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
+using Xunit;
 
 namespace Game.Tests
 {
 	public static class HostRun
 	{
-		/// <summary>A fresh engine (PlayerPrefs given as key=value pairs kept), then the scene's start.</summary>
+		/// <summary>A fresh launch (PlayerPrefs given as key=value pairs kept), then the scene's start.</summary>
 		public static string Start(string scene, params (string key, int value)[] prefs)
 		{
 			EngineLoop.Reset();
+			// A fresh launch: the settings are loaded from the server again.
+			typeof(LoadXmlUtility).GetField("isloaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 			foreach (var p in prefs) {
 				PlayerPrefs.SetInt(p.key, p.value);
 			}
@@ -30,15 +36,32 @@ namespace Game.Tests
 			"tap そうめん", "Stage01.SomenAnimaFinish", "tap そうめん", "Stage01.SomenAnimaFinish", "wait 2", "UITextWindow.OnSend", "wait 2"
 		};
 
-		/// <summary>Runs host commands (`wait S`, `Type.Method [arg]`, `tap NAME`, `look`).</summary>
+		/// <summary>Runs host commands (`wait S`, `Type.Method [arg]`, `tap NAME`, `look`…), several to a string when
+		/// separated by ';', with the shorthands send (a tap on the text window, then 0.5 s), close (the close-up's close
+		/// button), back (the back button) and "cmd*n" (n times); checks that none failed.</summary>
 		public static string Do(params string[] commands)
 		{
-			return Capture(() => {
-				foreach (var c in commands) {
+			var lines = commands.SelectMany(s => s.Split(';')).SelectMany(c => {
+				c = c == "send" ? "UITextWindow.OnSend;wait 0.5" : c == "close" ? "UIToolBar.OnUpClose" : c == "back" ? "UIButtonObj.EventExecute" : c;
+				int star = c.LastIndexOf('*');
+				return star < 0 ? c.Split(';') : Enumerable.Repeat(c.Substring(0, star), int.Parse(c.Substring(star + 1)));
+			}).ToArray();
+			string output = Capture(() => {
+				foreach (var c in lines) {
 					Host.Commands.Execute(c);
 				}
 			});
+			Assert.DoesNotContain("error:", output);
+			return output;
 		}
+
+		public static GameObject Find(string name) => Host.Commands.Find(name);
+		public static T Find<T>(string name) where T : Component => Find(name).GetComponent<T>();
+		/// <summary>The dialogue line on that label.</summary>
+		public static string Line(string label = "LabelNoneChara") => Find<UILabel>(label).text;
+		/// <summary>Stage n cleared and the next one released.</summary>
+		public static bool Cleared(int n) => PlayerPrefs.GetInt("stage" + n + "_clear") == 1 && PlayerPrefs.GetInt("stage" + (n + 1) + "_release") == 1;
+		public static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
 		static string Capture(Action action)
 		{

@@ -5,23 +5,12 @@ using Host;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
 	public class Stages2to4Tests
 	{
-		// Runs a script of host commands separated by ';' and checks that none failed.
-		static string Do(string script)
-		{
-			string output = HostRun.Do(script.Split(';'));
-			Assert.DoesNotContain("error:", output);
-			return output;
-		}
-
-		static T Find<T>(string name) where T : Component => Commands.Find(name).GetComponent<T>();
-		static string Line => Find<UILabel>("LabelNoneChara").text;
-		static bool Cleared(int n) => PlayerPrefs.GetInt("stage" + n + "_clear") == 1 && PlayerPrefs.GetInt("stage" + (n + 1) + "_release") == 1;
-
 		// Stage 2 up to the diary page open with the coloured pencils in hand (the date dial refused before them).
 		static St02_DiaryDayLock Diary()
 		{
@@ -42,11 +31,11 @@ namespace Game.Tests
 			Assert.Contains("[anim] 絵日記のページ: event", Do("Stage02.OnUseColoredPencil 絵の枠"));
 			Assert.False(Find<Collider2D>("絵の枠").enabled);
 			Do("Stage02.ColoredPencilAnimaFinish;wait 1");
-			Assert.Equal("絵日記日付前", Line);
+			Assert.Equal("絵日記日付前", Line());
 			// colours 3,1,2 (purple, red, blue), date 1-5
 			Do("UITextWindow.OnSend;wait 0.5;tap 花1;tap 花1;tap 花1;tap 花2;tap 花3;tap 花3;St02_DiaryDayLock.OnButtonKey 0;" +
 				"St02_DiaryDayLock.OnButtonKey 1;St02_DiaryDayLock.OnButtonKey 1;St02_DiaryDayLock.OnButtonKey 1;St02_DiaryDayLock.OnButtonKey 1;St02_DiaryDayLock.OnButtonKey 1;wait 1");
-			Assert.Equal("絵日記完成", Line);
+			Assert.Equal("絵日記完成", Line());
 			Do("UITextWindow.OnSend;wait 1.5;UITextWindow.OnSend;wait 3");
 			Assert.True(Commands.Find("ClearBody").activeSelf && Cleared(2));
 		}
@@ -90,11 +79,11 @@ namespace Game.Tests
 			Assert.False(Commands.Find("アサガオのアゲハ").activeSelf);
 			Assert.Contains("[anim] ミラーのアゲハ: move (layer 1)", Do("wait 1"));
 			Assert.Contains("[anim] アゲハ1: move2 (layer 1)", Do("Stage03.ButterflyAnimaFinish 0;wait 1"));
-			Assert.Equal("アゲハ出現", Line);
+			Assert.Equal("アゲハ出現", Line());
 			Do("Stage03.ButterflyAnimaFinish 1;wait 1");
-			Assert.Equal("アゲハ消えた", Line);
+			Assert.Equal("アゲハ消えた", Line());
 			Do("UITextWindow.OnSend;wait 0.5;UIToolBar.OnLeftArrow;wait 1;tap 男の子;UIInputUGUI.ValueChanged なかま;UIInputUGUI.EndEdit なかま;UIInputUGUI.OnOK;wait 1");
-			Assert.Equal("合言葉正解", Line);
+			Assert.Equal("合言葉正解", Line());
 			Do("UITextWindow.OnSend;wait 1.5;UITextWindow.OnSend;wait 3");
 			Assert.True(Commands.Find("ClearBody").activeSelf && Cleared(3));
 		}
@@ -130,13 +119,13 @@ namespace Game.Tests
 			var field = Find<TMP_InputField>("合言葉");
 			Assert.True(input.IsActive);
 			Do("UIInputUGUI.OnOK;wait 0.5");	// nothing typed
-			Assert.Equal("合言葉失敗", Line);
+			Assert.Equal("合言葉失敗", Line());
 			Assert.False(input.IsActive);
 			field.text = "nakama";
 			Do("UITextWindow.OnSend;tap 男の子;UIInputUGUI.ValueChanged nakama;UIInputUGUI.EndEdit nakama");
 			Assert.Equal("", field.text);
 			Do("UIInputUGUI.ValueChanged ともだち;UIInputUGUI.EndEdit ともだち;UIInputUGUI.OnOK;wait 0.5");
-			Assert.Equal("合言葉失敗", Line);
+			Assert.Equal("合言葉失敗", Line());
 			Assert.False(Session.GetBool("st3_password"));
 		}
 
@@ -146,7 +135,7 @@ namespace Game.Tests
 			HostRun.Start("Stage04");
 			Do("wait 6;UITextWindow.OnSend;wait 1;tap お父さん;wait 0.5;UITextWindow.OnSend;wait 0.5;Stage04.BgDeliveryAnimaFinish;wait 0.5;" +
 				"UITextWindow.OnSend;wait 4;UITextWindow.OnSend;wait 1;tap ダンボール;wait 0.5");
-			Assert.Equal("ダンボール（閉）", Line);
+			Assert.Equal("ダンボール（閉）", Line());
 			Do("UITextWindow.OnSend;tap 棚のハサミ;wait 0.5;UITextWindow.OnSend;wait 0.5;UIToolBar.OnUpClose;tap ダンボール;wait 2;UITextWindow.OnSend;wait 1.5;" +
 				"UITextWindow.OnSend;wait 0.5;UIToolBar.OnUpClose;tap 工具箱;wait 0.5;tap 工具箱のふた;wait 0.5");
 			Assert.True(Session.GetBool("おすそ分け") && !Session.GetBool("ハサミ"));
@@ -164,9 +153,9 @@ namespace Game.Tests
 				"UITextWindow.OnSend;wait 0.5;UIToolBar.OnUpClose;UIToolBar.OnLeftArrow;wait 1;tap 橋;wait 0.5");
 			Assert.True(Session.GetBool("木材") && Session.GetBool("トンカチ"));
 			Assert.Contains("play pa", Do("tap 橋の穴;wait 0.5"));
-			Assert.Equal("木材使用", Line);
+			Assert.Equal("木材使用", Line());
 			Do("UITextWindow.OnSend;tap 橋の穴;wait 2");
-			Assert.Equal("トンカチ使用", Line);
+			Assert.Equal("トンカチ使用", Line());
 			Do("UITextWindow.OnSend;wait 1.5;UITextWindow.OnSend;wait 3");
 			Assert.True(Commands.Find("ClearBody").activeSelf && Cleared(4));
 		}

@@ -5,28 +5,12 @@ using EscapeSystem;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
 	public class Stages5to8Tests
 	{
-		// Runs host commands separated by ';' (send = a tap on the text window; close = the close-up's close button;
-		// back = the back button; "cmd*n" = n times) and checks that none failed.
-		static string Do(string script)
-		{
-			var cmds = script.Split(';').SelectMany(c => {
-				c = c == "send" ? "UITextWindow.OnSend;wait 0.5" : c == "close" ? "UIToolBar.OnUpClose" : c == "back" ? "UIButtonObj.EventExecute" : c;
-				int star = c.LastIndexOf('*');
-				return star < 0 ? c.Split(';') : Enumerable.Repeat(c.Substring(0, star), int.Parse(c.Substring(star + 1)));
-			});
-			string output = HostRun.Do(cmds.ToArray());
-			Assert.DoesNotContain("error:", output);
-			return output;
-		}
-
-		static T Find<T>(string name) where T : Component => Commands.Find(name).GetComponent<T>();
-		static string Line => Find<UILabel>("LabelNoneChara").text;
-		static bool Cleared(int n) => PlayerPrefs.GetInt("stage" + n + "_clear") == 1 && PlayerPrefs.GetInt("stage" + (n + 1) + "_release") == 1;
 		static bool ClearShown => Commands.Find("ClearBody").activeInHierarchy;
 
 		[Fact]
@@ -44,7 +28,7 @@ namespace Game.Tests
 			// the mantis is gone and the cage empty: the boy only talks
 			Assert.False(Commands.Find("カマキリ").activeSelf);
 			Assert.DoesNotContain("[anim]", Do("tap 階段少年;wait 1"));
-			Assert.Equal("階段少年", Line);
+			Assert.Equal("階段少年", Line());
 			Do("send;UIToolBar.OnLeftArrow;wait 1;tap 木*2;UIToolBar.OnRightArrow;wait 1;UIToolBar.OnLeftArrow;wait 1;tap カブトムシ;wait 1;send;close;" +
 				"UIToolBar.OnRightArrow;wait 1;tap 階段少年;wait 1;send;wait 2;Stage05.BugsFaithAnimaFinish true;wait 2;send;wait 2;send;wait 1;" +
 				"UIToolBar.OnLeftArrow;wait 1;tap 草むら;Stage05.WeedAnimaFinish;wait 1;send;wait 1;send;wait 4");
@@ -72,7 +56,7 @@ namespace Game.Tests
 				"tap 川;wait 3;send;close;back;wait 1;UIToolBar.OnRightArrow;wait 1;tap 階段;wait 1;tap おにぎり;wait 1;send;close;tap 箒;wait 1;send;wait 1;send;wait 1;" +
 				"close;UIToolBar.OnLeftArrow;wait 1;UIToolBar.OnLeftArrow;wait 1;tap 金網;wait 1;tap 藪;wait 1;tap 花瓶;wait 1;tap お供えの皿;wait 1;tap お供えの汚れ;wait 2;" +
 				"tap 蜘蛛の巣;wait 2");
-			Assert.Equal("お堂完了", Line);
+			Assert.Equal("お堂完了", Line());
 			Assert.True(Commands.Find("ItemFrame1").activeSelf);	// the broom, used but still held
 			Do("send;wait 1;back;wait 1;back;wait 1;UIToolBar.OnRightArrow;wait 1;tap 階段;wait 1;tap おばさん;wait 1;send;wait 1;send;wait 1;" +
 				"tap ラムネの包み;tap ラムネの玉抜き;wait 1;send;UIItemBox.OnItem 0;tap ラムネの瓶;Stage07.RamuneAnimaFinish open;wait 1;Stage07.RamuneAnimaFinish drinkstart;" +
@@ -131,7 +115,7 @@ namespace Game.Tests
 			Assert.False(Session.GetBool("st7_bg7_clean"));
 			Do("Stage07.OnRiceBallDish;wait 1");
 			Assert.True(Session.GetBool("st7_bg7_clean"));
-			Assert.Equal("お堂完了", Line);
+			Assert.Equal("お堂完了", Line());
 		}
 	}
 }

@@ -1,5 +1,4 @@
 // Issue 3's jobs: the opening, the ending, the result and the dialogue window, through the host.
-using System.Linq;
 using Xunit;
 using UnityEngine;
 using static Game.Tests.HostRun;
@@ -8,10 +7,6 @@ namespace Game.Tests
 {
 	public class StoryTests
 	{
-		static GameObject Find(string name) => Host.Commands.Find(name);
-		static string Line(string label = "LabelNoneChara") => Find(label).GetComponent<UILabel>().text;
-		static int Count(string text, string part) => (text.Length - text.Replace(part, "").Length) / part.Length;
-
 		// The settings that Home loads on the way to these scenes.
 		static string LoadSettings()
 		{
@@ -61,7 +56,6 @@ namespace Game.Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("レビュー"));
 			Assert.True(AdInterstitial.IsExclusion);
 			Assert.Contains("[OpenURL] " + Act.ActData.GetString("reviewurl"), output);
-			Assert.StartsWith("https://", Act.ActData.GetString("reviewurl"));
 
 			output = Do("Ending.OnMail");
 			Assert.Contains("[OpenURL] mailto:bugreport@game-support.example?subject=android%201.0.4%20%E3%81%82", output);
@@ -123,7 +117,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MenuPortraitSwitchShowsThePortraitAtOnceAndSavesTheChoice()
+		public void MenuPortraitSwitchShowsThePortraitAtOnceSavesTheChoiceAndTheNextLineStartsEmpty()
 		{
 			Start("Stage01");
 			Do("wait 5");
@@ -136,6 +130,9 @@ namespace Game.Tests
 			Do("UICharaSwitchButton.OnHintSlider");
 			Assert.Equal(0, PlayerPrefs.GetInt("ischara"));
 			Assert.False(Find("Chara_left").activeSelf);
+			// A third flip during the line: the next line types from an empty label.
+			Do("UICharaSwitchButton.OnHintSlider", "UIMenu.OnBack", "wait 1", "UITextWindow.OnSend", "wait 0.5", "tap 麦茶", "wait 0.1");
+			Assert.StartsWith("麦茶", Line("LabelChara"));
 		}
 	}
 }

@@ -7,20 +7,18 @@ namespace Game.Tests
 {
 	public class UIPartsTests
 	{
-		static T Part<T>(string name) where T : Component => Host.Commands.Find(name).GetComponent<T>();
-
 		[Fact]
 		public void BatteryGaugeShowsTheDeviceLevelAndFollowsIt()
 		{
 			HostRun.Start("Stage01");	// a fresh device: full battery
 			Assert.Contains("label BatteryLabel: 100", HostRun.Do("wait 1", "look"));
-			var gauge = Part<UI2DSprite>("BatteryLevel");
+			var gauge = HostRun.Find<UI2DSprite>("BatteryLevel");
 			Assert.Equal(Color.green, gauge.color);
 			AndroidJavaObject.BatteryLevel = 25;
 			HostRun.Do("wait 170");
-			Assert.Equal("100", Part<UILabel>("BatteryLabel").text);	// read every 3 minutes
+			Assert.Equal("100", HostRun.Find<UILabel>("BatteryLabel").text);	// read every 3 minutes
 			HostRun.Do("wait 15");
-			Assert.Equal("25", Part<UILabel>("BatteryLabel").text);
+			Assert.Equal("25", HostRun.Find<UILabel>("BatteryLabel").text);
 			Assert.Equal(Color.red, gauge.color);
 			Assert.Equal(0.25f, gauge.fillAmount, 3);
 		}
@@ -30,11 +28,11 @@ namespace Game.Tests
 		{
 			HostRun.Start("Stage01");
 			HostRun.Do("wait 1", "UIJoyStick.set_IsActive true", "UIJoyStick.JoyStickDown");	// before the opening dialogue hides the bottom bar
-			var stick = Part<UIJoyStick>("JoyStick");
+			var stick = HostRun.Find<UIJoyStick>("JoyStick");
 			var knob = stick.JoyStickInfo;
 			var centre = UICamera.mainCamera.WorldToScreenPoint(stick.JoyStickBgInfo.position);
 			HostRun.Do($"mouse {centre.x + 512} {centre.y}");	// 4 units to the right
-			float radius = Part<UIBasicSprite>("JoyStickBg").height * 0.35f;
+			float radius = HostRun.Find<UIBasicSprite>("JoyStickBg").height * 0.35f;
 			Assert.Equal(radius, knob.localPosition.x, 3);
 			Assert.Equal(0f, knob.localPosition.y, 3);
 			Assert.Equal(1f, stick.Axis.x, 3);
