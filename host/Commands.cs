@@ -118,8 +118,6 @@ namespace Host
 			string method = target.Substring(dot + 1);
 			var comp = AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(type))
 				.Where(c => c != null && (!(c is Behaviour) || ((Behaviour)c).enabled)).Skip(nth - 1).FirstOrDefault();
-			// A persistent call may also target a component on an inactive object.
-			comp = comp ?? AllObjects().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
 			if (comp == null) {
 				throw new ArgumentException("no active " + type.Name);
 			}

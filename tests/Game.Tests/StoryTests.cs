@@ -126,13 +126,13 @@ namespace Game.Tests
 		public void MenuPortraitSwitchShowsThePortraitAtOnceAndSavesTheChoice()
 		{
 			Start("Stage01");
-			Do("wait 5");
-			Assert.Equal("冒頭", Line());
+			Do("wait 5", "UITextWindow.OnSend", "wait 0.5", "tap 麦茶", "wait 1");	// a line with the top bar shown
+			Assert.Equal("麦茶ゲット", Line());
 			Assert.False(Find("Chara_left").activeSelf);
 			Do("UIToolBar.OnMenu", "UICharaSwitchButton.OnHintSlider");
 			Assert.Equal(1, PlayerPrefs.GetInt("ischara"));
 			Assert.True(Find("Chara_left").activeSelf);
-			Assert.Equal("冒頭", Line("LabelChara"));
+			Assert.Equal("麦茶ゲット", Line("LabelChara"));
 			Do("UICharaSwitchButton.OnHintSlider");
 			Assert.Equal(0, PlayerPrefs.GetInt("ischara"));
 			Assert.False(Find("Chara_left").activeSelf);

@@ -29,8 +29,10 @@ namespace Game.Tests
 		public void JoystickKnobFollowsTheDragWithinItsRadiusAndReturns()
 		{
 			HostRun.Start("Stage01");
-			HostRun.Do("wait 1", "UIJoyStick.set_IsActive true", "UIJoyStick.JoyStickDown");	// before the opening dialogue hides the bottom bar
+			HostRun.Do("wait 1");	// before the opening dialogue hides the bottom bar
 			var stick = Part<UIJoyStick>("JoyStick");
+			stick.IsActive = true;	// nothing in the stages shows it
+			HostRun.Do("UIJoyStick.JoyStickDown");
 			var knob = stick.JoyStickInfo;
 			var centre = UICamera.mainCamera.WorldToScreenPoint(stick.JoyStickBgInfo.position);
 			HostRun.Do($"mouse {centre.x + 512} {centre.y}");	// 4 units to the right
