@@ -106,6 +106,8 @@ namespace Host
 			Input = Build.Add<InputEventTrigger>("Input", Root, ("bgobjlayers", (LayerMask)(1 << BgLayer)), ("upobjlayers", (LayerMask)(1 << UpLayer)));
 			TapEffect = Build.Obj("TapEffect", Build.Obj("Prefabs", Root, false));	// a prefab: kept out of the shown scene
 			SpriteOn(TapEffect, "tap_effect");
+			Build.Add<ParticleSystem>(TapEffect, ("duration", 0.5f), ("looping", false), ("stopAction", ParticleSystemStopAction.Disable));
+			TapEffect.AddComponent<ParticleBuffer>();	// plays it each time the pool shows it
 			Build.Set(Input, "tapprefab", TapEffect);
 
 			Build.Set(Manager, "bgobjmanager", bgmanager);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop (the only non-Unity part of the engine stand-in besides SceneManager.Register): a fixed-step
-// frame driving Time, Start, Update, the coroutines, LateUpdate, the deferred destroys and a pending scene load; and Time itself.
+// frame driving Time, Start, Update, the coroutines, the particle systems, LateUpdate, the deferred destroys and a pending scene load; and Time itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,6 +34,7 @@ namespace UnityEngine
 				if (mb.started && mb.isActiveAndEnabled) Send(mb, "Update");
 			foreach (var co in coroutines.ToArray())
 				if (!co.done) co.Step();
+			foreach (var ps in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<ParticleSystem>()).ToArray()) ps.Simulate();
 			foreach (var mb in behaviours.ToArray())
 				if (mb.started && mb.isActiveAndEnabled) Send(mb, "LateUpdate");
 			var due = pendingDestroy.ToArray();

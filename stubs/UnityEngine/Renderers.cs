@@ -1,5 +1,5 @@
 // Stand-in for Unity's rendering and animation parts, which draw nothing here: Renderer/SpriteRenderer keep enabled, sprite, colour and
-// sorting; Sprite and Texture are named blanks; TextMesh keeps its text; Animator and Animation record the state played (and print it); ParticleSystem keeps its state.
+// sorting; Sprite and Texture are named blanks; TextMesh keeps its text; Animator and Animation record the state played (and print it); ParticleSystem plays for its duration.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -60,12 +60,26 @@ namespace UnityEngine
 		public bool Play() { endTime = Time.time + ClipLength; Debug.Log("[anim] " + name + ": play"); return true; }
 	}
 
+	public enum ParticleSystemStopAction { None, Disable }
+
+	// Its main module's duration, looping and stop action are inspector values: unless it loops, it stops after its duration and the
+	// frame loop then carries out the stop action.
 	public class ParticleSystem : Component
 	{
+		float duration = 5f, endTime;
+		bool looping = true;
+		ParticleSystemStopAction stopAction = ParticleSystemStopAction.None;
 		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
+		public void Play() { isPlaying = true; endTime = Time.time + duration; }
 		public void Stop() => isPlaying = false;
 		// No particles outlive the emitter here: alive while it plays.
 		public bool IsAlive() => isPlaying;
+
+		internal void Simulate()
+		{
+			if (!isPlaying || looping || Time.time < endTime) return;
+			isPlaying = false;
+			if (stopAction == ParticleSystemStopAction.Disable) gameObject.SetActive(false);
+		}
 	}
 }

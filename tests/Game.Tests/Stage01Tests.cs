@@ -114,6 +114,10 @@ namespace Game.Tests
 			var effect = Commands.Find("TapEffect(Clone)");
 			Assert.True(effect.activeInHierarchy);
 			Assert.Equal(Commands.Find("カレンダー").transform.position.y, effect.transform.position.y, 2);
+			HostRun.Do("wait 1");
+			Assert.False(effect.activeSelf);	// the effect's particles end it
+			HostRun.Do("UIToolBar.OnBgUpClose", "tap カレンダー");
+			Assert.True(effect.activeSelf);	// and the pool shows the same copy again
 		}
 
 		[Fact]
