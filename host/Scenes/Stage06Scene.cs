@@ -40,7 +40,7 @@ namespace Host
 			rig.BgObj("お父さん", copse, st.OnPapa);
 
 			// 空き地
-			var lot = rig.Bg("外_空き地", "空き地", "", "坂");
+			var lot = rig.Bg("外_空き地", "空き地");
 			rig.BgObj("金網", lot, sb.OnBg05_WireMesh);
 			rig.BgObj("お母さん", lot, st.OnMama);
 			var card = rig.BgObj("体操カード", lot, st.OnGetCard);

@@ -59,7 +59,7 @@ namespace Host
 			var roofbox = rig.BgObj("屋根の上の箱", roof, st.OnGetRoofBox);
 
 			// 空き地
-			var lot = rig.Bg("外_空き地", "空き地", "", "坂");
+			var lot = rig.Bg("外_空き地", "空き地");
 			rig.BgObj("金網", lot, sb.OnBg05_WireMesh);
 			var boy = rig.BgObj("野球少年", lot, st.OnBg05_Boy);
 			var bg05boy = Tween(boy.gameObject, st.Bg05_BoyTweenFinish, 1, 0, boy.GetComponent<Collider2D>(), boy.GetComponent<SpriteRenderer>());
