@@ -30,9 +30,11 @@ namespace Host
 			// 雑木林
 			var copse = rig.Bg("外_雑木林", "雑木林", "", "", "空き地");
 			var scoops = new[] { rig.BgObj("スコップ", copse, st.OnGetScoop) };
-			var toybox = rig.BgObj("埋まった箱", copse, st.OnGetToyBox);
 			var dirtspot = rig.BgObj("土", copse, st.OnUseScoop);
 			var dirt = Tween(dirtspot.gameObject, st.DirtTweenFinish, 1, 0, null, rig.Sprite("土の山", dirtspot.gameObject));
+			dirt.OnFinish.AddListener(() => dirtspot.IsColl = false);	// dug out: the box under it takes the taps
+			var toybox = rig.BgObj("埋まった箱", copse, st.OnGetToyBox);
+			toybox.transform.position = dirtspot.transform.position + Vector3.forward;	// buried under the dirt
 			rig.BgObj("藪", copse, st.OnBush);
 			var insects = new[] { Build.Obj("虫1", copse).AddComponent<ParticleSystem>(), Build.Obj("虫2", copse).AddComponent<ParticleSystem>() };
 			foreach (var insect in insects) insect.Play();
