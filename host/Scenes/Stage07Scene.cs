@@ -1,4 +1,4 @@
-// Stage 7's scene: the shrine (cobweb, dirty offering, rice-ball dish spot, vase, cloth and dirty dish), the copse (the
+// Stage 7's scene: the shrine (cobweb, dirty offering, rice-ball dish spot, vase, cloth, dirty dish and the torii), the copse (the
 // river, the flower, the bush to the shrine, the ladder with its rope, the girl and the children who come after the
 // marble), the vacant lot and the slope on the way to the shop (the aunt, the broom, the rice ball); the item close-ups
 // with the ramune (cap, opener, bottle).
@@ -33,6 +33,8 @@ namespace Host
 			riceballdish.gameObject.SetActive(false);
 			var vase = rig.BgObj("花瓶", shrine, st.OnUseFlower);
 			vase.IsRender = false;
+			rig.BgObj("鳥居", shrine, sb.OnBg07_Torii);
+			rig.Bg("", "お堂の鳥居");
 			var hallparts = new[] { rig.Sprite("お供えのおにぎり", shrine, false), rig.Sprite("花瓶の花", shrine, false) };
 
 			// 雑木林

@@ -1,6 +1,6 @@
 // Stage 8's scene: the tunnel (its right wall and the gate with the word lock of four 3D-text slots), the copse (the
 // stick, the bush to the shrine, the rope to the tunnel), the shrine (its roof with the ball and the box, the beer case
-// placed under it) and the vacant lot (the baseball boy who fades away, the beer case, a sign); the item close-ups (the
+// placed under it, the torii) and the vacant lot (the baseball boy who fades away, the beer case, a sign); the item close-ups (the
 // box holds the loupe) and the last fade to the ending.
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -53,6 +53,8 @@ namespace Host
 			ball.gameObject.SetActive(false);
 			var bgbeercase = rig.Sprite("置いたケース", shrine, false);
 			var shrinebox = rig.BgObj("屋根の箱", shrine, st.OnGetRoofBox);
+			rig.BgObj("鳥居", shrine, sb.OnBg07_Torii);
+			rig.Bg("", "お堂の鳥居");
 			var roof = rig.Bg("", "お堂の屋根の上");
 			var roofball = rig.BgObj("屋根のボール", roof, st.OnUseTreeBow);
 			Build.Set(st, "ballanima", roofball.gameObject.AddComponent<Animator>());
