@@ -39,6 +39,7 @@ public class Bg01_Fan : MonoBehaviour {
 		ison = !ison;
 		AudioController.Play("pa");
 		Play(anima);
+		if (upanima != null && upanima.isActiveAndEnabled) Play(upanima);	// 開いているアップの扇風機も
 		BgSoundEnable(bgtag);
 	}
 

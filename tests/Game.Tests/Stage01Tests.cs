@@ -57,6 +57,7 @@ namespace Game.Tests
 			var st = Begin();
 			var fan = HostRun.Do("tap 扇風機", "tap 扇風機のスイッチ", "StageBehavior.Bg01Fan_AnimaFinish", "wait 0.2", "UIToolBar.OnBgUpClose");
 			Assert.Contains("[anim] 扇風機: on", fan);
+			Assert.Contains("[anim] 扇風機アップ: on", fan);	// the open close-up's fan too
 			Assert.Contains("[audio] play fan", fan);
 			HostRun.Do("tap 箱");
 			Assert.True(st.IsBgUp && Active("居間の箱"));
