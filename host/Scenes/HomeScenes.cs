@@ -42,7 +42,7 @@ namespace Host
 				UIRig.Label("button_" + button, ui, button);
 			}
 			var dialog = Build.Obj("ContinueDialog", ui, false);
-			UIRig.Label("question", dialog, "キャラクターを表示しますか？");
+			UIRig.Label("question", dialog, "キャラクターの表示はこのままでいいですか？");
 			UIRig.Label("yes", dialog, "はい");
 			UIRig.Label("no", dialog, "いいえ");
 			Build.Add<Home>("Home", null,
