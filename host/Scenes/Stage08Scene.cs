@@ -1,6 +1,6 @@
 // Stage 8's scene: the tunnel (its right wall and the gate with the word lock of four 3D-text slots), the copse (the
 // stick, the bush to the shrine, the rope to the tunnel), the shrine (its roof with the ball and the box, the beer case
-// placed under it) and the vacant lot (the baseball boy who fades away, the beer case, a sign); the item close-ups (the
+// placed under it, the torii) and the vacant lot (the baseball boy who fades away, the beer case, a sign); the item close-ups (the
 // box holds the loupe) and the last fade to the ending.
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -53,13 +53,15 @@ namespace Host
 			ball.gameObject.SetActive(false);
 			var bgbeercase = rig.Sprite("置いたケース", shrine, false);
 			var shrinebox = rig.BgObj("屋根の箱", shrine, st.OnGetRoofBox);
+			rig.BgObj("鳥居", shrine, sb.OnBg07_Torii);
+			rig.Bg("", "お堂の鳥居");
 			var roof = rig.Bg("", "お堂の屋根の上");
 			var roofball = rig.BgObj("屋根のボール", roof, st.OnUseTreeBow);
 			Build.Set(st, "ballanima", roofball.gameObject.AddComponent<Animator>());
 			var roofbox = rig.BgObj("屋根の上の箱", roof, st.OnGetRoofBox);
 
 			// 空き地
-			var lot = rig.Bg("外_空き地", "空き地", "", "坂");
+			var lot = rig.Bg("外_空き地", "空き地");
 			rig.BgObj("金網", lot, sb.OnBg05_WireMesh);
 			var boy = rig.BgObj("野球少年", lot, st.OnBg05_Boy);
 			var bg05boy = Tween(boy.gameObject, st.Bg05_BoyTweenFinish, 1, 0, boy.GetComponent<Collider2D>(), boy.GetComponent<SpriteRenderer>());

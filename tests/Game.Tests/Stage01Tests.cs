@@ -57,6 +57,7 @@ namespace Game.Tests
 			var st = Begin();
 			var fan = HostRun.Do("tap 扇風機", "tap 扇風機のスイッチ", "StageBehavior.Bg01Fan_AnimaFinish", "wait 0.2", "UIToolBar.OnBgUpClose");
 			Assert.Contains("[anim] 扇風機: on", fan);
+			Assert.Contains("[anim] 扇風機アップ: on", fan);	// the open close-up's fan too
 			Assert.Contains("[audio] play fan", fan);
 			HostRun.Do("tap 箱");
 			Assert.True(st.IsBgUp && Active("居間の箱"));
@@ -114,6 +115,10 @@ namespace Game.Tests
 			var effect = Commands.Find("TapEffect(Clone)");
 			Assert.True(effect.activeInHierarchy);
 			Assert.Equal(Commands.Find("カレンダー").transform.position.y, effect.transform.position.y, 2);
+			HostRun.Do("wait 1");
+			Assert.False(effect.activeSelf);	// the effect's particles end it
+			HostRun.Do("UIToolBar.OnBgUpClose", "tap カレンダー");
+			Assert.True(effect.activeSelf);	// and the pool shows the same copy again
 		}
 
 		[Fact]

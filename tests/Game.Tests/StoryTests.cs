@@ -120,19 +120,20 @@ namespace Game.Tests
 		public void MenuPortraitSwitchShowsThePortraitAtOnceSavesTheChoiceAndTheNextLineStartsEmpty()
 		{
 			Start("Stage01");
-			Do("wait 5");
-			Assert.Equal("冒頭", Line());
+			Do("wait 5", "UITextWindow.OnSend", "wait 0.5", "tap 麦茶", "wait 1");	// a line with the top bar shown
+			Assert.Equal("麦茶ゲット", Line());
 			Assert.False(Find("Chara_left").activeSelf);
 			Do("UIToolBar.OnMenu", "UICharaSwitchButton.OnHintSlider");
 			Assert.Equal(1, PlayerPrefs.GetInt("ischara"));
 			Assert.True(Find("Chara_left").activeSelf);
-			Assert.Equal("冒頭", Line("LabelChara"));
+			Assert.Equal("麦茶ゲット", Line("LabelChara"));
 			Do("UICharaSwitchButton.OnHintSlider");
 			Assert.Equal(0, PlayerPrefs.GetInt("ischara"));
 			Assert.False(Find("Chara_left").activeSelf);
 			// A third flip during the line: the next line types from an empty label.
-			Do("UICharaSwitchButton.OnHintSlider", "UIMenu.OnBack", "wait 1", "UITextWindow.OnSend", "wait 0.5", "tap 麦茶", "wait 0.1");
-			Assert.StartsWith("麦茶", Line("LabelChara"));
+			Do("UICharaSwitchButton.OnHintSlider", "UIMenu.OnBack", "wait 1", "UITextWindow.OnSend", "tap フタ", "UIToolBar.OnUpClose",
+				"tap テーブル", "tap 席1", "tap 席2", "tap 席3", "tap 席4", "UIToolBar.OnBgUpClose", "tap 箸", "wait 0.1");
+			Assert.Equal("箸ゲッ", Line("LabelChara"));
 		}
 	}
 }
