@@ -1,12 +1,9 @@
-using ASMaster;
 using AdSettings.Imobile;
 using AdSettings.Nend;
 using AdSettings.UnityAds;
 using Ad.Adfurikun;
 using Ad.Extension;
 using Ad.Imobile;
-using Ad.Imobile.Android;
-using Ad.Imobile.Ios;
 using Ad.Zucks;
 using NendUnityPlugin.AD;
 using NendUnityPlugin.AD.FullBoard;
@@ -19,9 +16,6 @@ using UnityEngine.SceneManagement;
 using AdCommon;
 using AdSettings.Maio;
 using AdSettings.Five;
-using App;
-using AdSettings.AppNext;
-using AdSettings.Advertsing;
 
 /// <summary>
 /// インタースティシャル.

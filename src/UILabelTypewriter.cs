@@ -23,7 +23,6 @@ public class UILabelTypewriter : MonoBehaviour
 
     public bool IsPlaying { get; private set; }
     bool isskip = false;
-    IEnumerator playing;
 
     Collider2D coll2d;
     void Awake()
@@ -37,7 +36,7 @@ public class UILabelTypewriter : MonoBehaviour
     {
         if (IsPlaying) return;
         IsPlaying = true;
-        CoroutineCommon.Start(playing = IPlay());
+        CoroutineCommon.Start(IPlay());
     }
 
     private IEnumerator IPlay()
@@ -107,7 +106,7 @@ public class UILabelTypewriter : MonoBehaviour
         }
 
         if (!IsPlaying) return;
-        CoroutineCommon.Stop(playing);
+        CoroutineCommon.Stop(IPlay());
         isskip = true;
         label.text = content;
         IsPlaying = false;
