@@ -8,24 +8,16 @@ using UnityEngine;
 namespace Malee
 {
 	[Serializable]
-	public abstract class ReorderableArray<T> : IList<T>
+	public abstract class ReorderableArray<T> : IEnumerable<T>
 	{
 		[SerializeField] protected List<T> array = new List<T>();
 
 		public int Length => array.Count;
 		public int Count => array.Count;
-		public bool IsReadOnly => false;
 
 		public T this[int index] { get { return array[index]; } set { array[index] = value; } }
 
 		public void Add(T item) { array.Add(item); }
-		public void Insert(int index, T item) { array.Insert(index, item); }
-		public bool Remove(T item) { return array.Remove(item); }
-		public void RemoveAt(int index) { array.RemoveAt(index); }
-		public void Clear() { array.Clear(); }
-		public bool Contains(T item) { return array.Contains(item); }
-		public int IndexOf(T item) { return array.IndexOf(item); }
-		public void CopyTo(T[] dest, int index) { array.CopyTo(dest, index); }
 
 		public IEnumerator<T> GetEnumerator() { return array.GetEnumerator(); }
 		IEnumerator IEnumerable.GetEnumerator() { return array.GetEnumerator(); }

@@ -1,7 +1,5 @@
 // Stand-in for Unity's rendering and animation parts, which draw nothing here: Renderer/SpriteRenderer keep enabled, sprite, colour and
-// sorting; Sprite and Texture are named blanks; TextMesh keeps its text; Animator and Animation record the state played (and print it); ParticleSystem keeps its state.
-using System.Collections.Generic;
-
+// sorting; Sprite and Texture are named blanks; TextMesh keeps its text; Animator and Animation print the state played; ParticleSystem keeps its state.
 namespace UnityEngine
 {
 	public class Texture : Object
@@ -37,18 +35,11 @@ namespace UnityEngine
 		public string text { get; set; } = "";
 	}
 
-	// Clips are art: playing a state records its name per layer and prints "[anim] <object>: <state>"; the clip's events are the host's part.
+	// Clips are art: playing a state prints "[anim] <object>: <state>"; the clip's events are the host's part.
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<int, string> states = new Dictionary<int, string>();
-
 		public void Play(string stateName) => Play(stateName, 0);
-		public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
-		public void Play(string stateName, int layer, float normalizedTime)
-		{
-			states[layer < 0 ? 0 : layer] = stateName;
-			Debug.Log("[anim] " + name + ": " + stateName + (layer > 0 ? " (layer " + layer + ")" : ""));
-		}
+		public void Play(string stateName, int layer) => Debug.Log("[anim] " + name + ": " + stateName + (layer > 0 ? " (layer " + layer + ")" : ""));
 	}
 
 	// The legacy Animation plays its clip for a plain fixed length (clips are art, so they have no length of their own).

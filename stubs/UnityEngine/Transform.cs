@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Transform: the parent/child tree with local and world position, rotation and scale.
+// Stand-in for UnityEngine.Transform: the parent/child tree with local and world position, scale and a rotation that is only kept
+// (the game sets only the identity).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -26,7 +27,6 @@ namespace UnityEngine
 			if (p == parentT) return;
 			for (var t = p; t != null; t = t.parentT) if (t == this) return;
 			Vector3 pos = position, scale = lossyScale;
-			Quaternion rot = rotation;
 			bool wasKept = root.gameObject.keep;
 			parentT?.children.Remove(this);
 			parentT = p;
@@ -35,7 +35,6 @@ namespace UnityEngine
 			if (worldPositionStays)
 			{
 				position = pos;
-				rotation = rot;
 				var ps = p != null ? p.lossyScale : Vector3.one;
 				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			}
@@ -48,22 +47,17 @@ namespace UnityEngine
 			get => parentT == null ? localPosition : parentT.TransformPoint(localPosition);
 			set => localPosition = parentT == null ? value : parentT.InverseTransformPoint(value);
 		}
-		public Quaternion rotation
-		{
-			get => parentT == null ? localRotation : parentT.rotation * localRotation;
-			set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
-		}
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
-			var v = localPosition + localRotation * Vector3.Scale(localScale, p);
+			var v = localPosition + Vector3.Scale(localScale, p);
 			return parentT == null ? v : parentT.TransformPoint(v);
 		}
 		public Vector3 InverseTransformPoint(Vector3 w)
 		{
 			var v = parentT == null ? w : parentT.InverseTransformPoint(w);
-			v = Quaternion.Inverse(localRotation) * (v - localPosition);
+			v -= localPosition;
 			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
 		}
 
