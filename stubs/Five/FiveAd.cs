@@ -11,12 +11,10 @@ public enum FiveAdErrorCode
 
 public class FiveAdConfig
 {
-	public readonly string appId;
 	public List<FiveAdFormat> formats = new List<FiveAdFormat>();
 
 	public FiveAdConfig(string appId)
 	{
-		this.appId = appId;
 	}
 }
 

@@ -7,26 +7,17 @@ public class EventDelegate
 
 	Callback mCallback;
 
-	public EventDelegate(Callback call) { mCallback = call; }
-
-	public bool Execute()
-	{
-		if (mCallback == null) return false;
-		mCallback();
-		return true;
-	}
-
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		foreach (var del in list.ToArray()) if (del != null) del.Execute();
+		foreach (var del in list.ToArray()) del?.mCallback?.Invoke();
 	}
 
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
 	{
 		if (list == null) return null;
 		foreach (var d in list) if (d != null && d.mCallback == callback) return d;
-		var del = new EventDelegate(callback);
+		var del = new EventDelegate { mCallback = callback };
 		list.Add(del);
 		return del;
 	}

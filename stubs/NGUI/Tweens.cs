@@ -1,4 +1,4 @@
-// Stand-in for NGUI's tweens: TweenAlpha (a UIRect's or SpriteRenderer's alpha), TweenPosition (local or world position), each lerping from -> to as its UITweener runs.
+// Stand-in for NGUI's tweens: TweenAlpha (a UIRect's or SpriteRenderer's alpha), TweenPosition (local position), each lerping from -> to as its UITweener runs.
 using UnityEngine;
 
 public class TweenAlpha : UITweener
@@ -17,39 +17,22 @@ public class TweenAlpha : UITweener
 		if (mRect == null) mSr = GetComponent<SpriteRenderer>();
 	}
 
-	public float value
+	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		get
-		{
-			if (!mCached) Cache();
-			if (mRect != null) return mRect.alpha;
-			return mSr != null ? mSr.color.a : 1f;
-		}
-		set
-		{
-			if (!mCached) Cache();
-			if (mRect != null) mRect.alpha = value;
-			else if (mSr != null) { Color c = mSr.color; c.a = value; mSr.color = c; }
-		}
+		if (!mCached) Cache();
+		float value = Mathf.Lerp(from, to, factor);
+		if (mRect != null) mRect.alpha = value;
+		else if (mSr != null) { Color c = mSr.color; c.a = value; mSr.color = c; }
 	}
-
-	protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
 }
 
 public class TweenPosition : UITweener
 {
 	public Vector3 from;
 	public Vector3 to;
-	public bool worldSpace = false;
 
 	Transform mTrans;
 	public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
 
-	public Vector3 value
-	{
-		get { return worldSpace ? cachedTransform.position : cachedTransform.localPosition; }
-		set { if (worldSpace) cachedTransform.position = value; else cachedTransform.localPosition = value; }
-	}
-
-	protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
+	protected override void OnUpdate(float factor, bool isFinished) { cachedTransform.localPosition = from * (1f - factor) + to * factor; }
 }

@@ -7,7 +7,7 @@ public class UILabel : UIWidget
 
 	[SerializeField] string mText = "";
 	[SerializeField] Overflow mOverflow = Overflow.ShrinkContent;
-	public int fontSize = 16;
+	const int fontSize = 16;
 	public int spacingX;
 	public int spacingY;
 	public float floatSpacingX;

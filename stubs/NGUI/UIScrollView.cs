@@ -30,20 +30,6 @@ public class UIScrollBar : MonoBehaviour
 
 public class UICenterOnChild : MonoBehaviour
 {
-	public GameObject centeredObject { get; private set; }
-
-	// Centres on the active child nearest to the middle of the view.
-	public void Recenter()
-	{
-		GameObject best = null;
-		float bestdist = float.MaxValue;
-		for (int i = 0; i < transform.childCount; i++)
-		{
-			var child = transform.GetChild(i);
-			if (!child.gameObject.activeInHierarchy) continue;
-			float d = child.localPosition.sqrMagnitude;
-			if (d < bestdist) { bestdist = d; best = child.gameObject; }
-		}
-		centeredObject = best;
-	}
+	// Centring springs the view to its nearest child; as no dragging moves the view, it is where it should be.
+	public void Recenter() { }
 }

@@ -1,27 +1,21 @@
-// Stand-in for NGUI's UITweener: the base of the tweens. While enabled it advances each frame by the (scaled or unscaled) frame time,
-// applies the value, and at the end of a Once tween stops and fires onFinished.
+// Stand-in for NGUI's UITweener: the base of the tweens. While enabled it advances each frame by the frame time, applies the
+// value, and at the end stops and fires onFinished.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	static UITweener current;
 
-	public static UITweener current;
-
-	public Style style = Style.Once;
-	public bool ignoreTimeScale = true;
-	public float delay = 0f;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	bool mStarted;
-	float mStartTime;
 	float mDuration;
 	float mAmountPerDelta = 1000f;
 	float mFactor;
 
-	public float amountPerDelta
+	float amountPerDelta
 	{
 		get
 		{
@@ -37,31 +31,14 @@ public abstract class UITweener : MonoBehaviour
 
 	protected void Update()
 	{
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		float time = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
-		if (!mStarted)
-		{
-			delta = 0f;
-			mStarted = true;
-			mStartTime = time + delay;
-		}
-		if (time < mStartTime) return;
+		float delta = mStarted ? Time.deltaTime : 0f;
+		mStarted = true;
 
 		mFactor += (duration == 0f) ? 1f : amountPerDelta * delta;
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.Floor(mFactor)); mAmountPerDelta = -mAmountPerDelta; }
-			else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.Floor(mFactor); mAmountPerDelta = -mAmountPerDelta; }
-		}
-
-		if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+		if (duration == 0f || mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
-			Sample(mFactor, true);
+			OnUpdate(mFactor, true);
 			enabled = false;
 			if (current != this)
 			{
@@ -71,12 +48,7 @@ public abstract class UITweener : MonoBehaviour
 				current = before;
 			}
 		}
-		else Sample(mFactor, false);
-	}
-
-	public void Sample(float factor, bool isFinished)
-	{
-		OnUpdate(Mathf.Clamp01(factor), isFinished);
+		else OnUpdate(mFactor, false);
 	}
 
 	public void PlayForward() { Play(true); }
@@ -97,7 +69,7 @@ public abstract class UITweener : MonoBehaviour
 	{
 		mStarted = false;
 		mFactor = (amountPerDelta < 0f) ? 1f : 0f;
-		Sample(mFactor, false);
+		OnUpdate(mFactor, false);
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);

@@ -11,13 +11,12 @@ namespace UnityEngine
 	public abstract class PropertyAttribute : Attribute { }
 	public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } }
 
-	public enum RuntimeInitializeLoadType { AfterSceneLoad = 0, BeforeSceneLoad = 1 }
+	public enum RuntimeInitializeLoadType { BeforeSceneLoad }
 
-	// The engine calls these static methods once when the game starts, before or after the first scene loads (see SceneManager).
+	// The engine calls these static methods once when the game starts, before the first scene loads (see SceneManager).
 	[AttributeUsage(AttributeTargets.Method)]
 	public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
 	{
-		public RuntimeInitializeLoadType loadType { get; }
-		public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { this.loadType = loadType; }
+		public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { }
 	}
 }

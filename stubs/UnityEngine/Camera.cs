@@ -6,26 +6,27 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float orthographicSize { get; set; } = 5f;
-		public float nearClipPlane { get; set; } = 0.3f;
+		// Half the visible height in world units (the engine's default orthographic size).
+		const float Size = 5f;
 		public int cullingMask { get; set; } = -1;
 
-		public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera"));
+		public static Camera main => allCameras.FirstOrDefault(c => c.gameObject.tag == "MainCamera");
 		public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
-			float hh = orthographicSize, sh = Screen.height / 2f, sw = Screen.width / 2f;
+			float sh = Screen.height / 2f, sw = Screen.width / 2f;
 			var cam = transform.position;
-			return new Vector3(cam.x + (p.x - sw) / sh * hh, cam.y + (p.y - sh) / sh * hh, cam.z + p.z);
+			return new Vector3(cam.x + (p.x - sw) / sh * Size, cam.y + (p.y - sh) / sh * Size, cam.z + p.z);
 		}
 		public Vector3 WorldToScreenPoint(Vector3 w)
 		{
 			var cam = transform.position;
-			float hh = orthographicSize, sh = Screen.height / 2f, sw = Screen.width / 2f;
-			return new Vector3(sw + (w.x - cam.x) / hh * sh, sh + (w.y - cam.y) / hh * sh, w.z - cam.z);
+			float sh = Screen.height / 2f, sw = Screen.width / 2f;
+			return new Vector3(sw + (w.x - cam.x) / Size * sh, sh + (w.y - cam.y) / Size * sh, w.z - cam.z);
 		}
 
-		public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), Vector3.forward);
+		// See Physics: no 3D collider exists for a ray to hit.
+		public Ray ScreenPointToRay(Vector3 p) => new Ray();
 	}
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public GameObject gameObject => gameObject_;
 		public Transform transform => gameObject_?.transform;
 		public override string name { get => gameObject_ != null ? gameObject_.name : base.name; set { if (gameObject_ != null) gameObject_.name = value; else base.name = value; } }
-		public bool CompareTag(string t) => gameObject_.tag == t;
 
 		public T GetComponent<T>() => gameObject_.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObject_.GetComponents<T>();

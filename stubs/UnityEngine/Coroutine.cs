@@ -1,4 +1,4 @@
-// Stand-in for Unity's coroutines: Coroutine and the yield instructions (WaitForSeconds, WaitWhile, WaitUntil,
+// Stand-in for Unity's coroutines: Coroutine and what a routine may yield (WaitForSeconds, WaitWhile, WaitUntil,
 // CustomYieldInstruction, AsyncOperation). A coroutine is a stack of enumerators stepped once a frame by EngineLoop.
 using System;
 using System.Collections;
@@ -6,9 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator root;
@@ -83,7 +81,7 @@ namespace UnityEngine
 		static readonly object NextFrame = new object();
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		internal float until;
@@ -112,7 +110,7 @@ namespace UnityEngine
 		public override bool keepWaiting => !predicate();
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
 		internal void Complete() => isDone = true;

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class EngineLoop
 	{
-		public const float Step = 1f / 30f;
+		const float Step = 1f / 30f;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -168,26 +168,16 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get; internal set; }
-		public static int frameCount => EngineLoop.frameCount;
-		public static float timeScale { get; set; } = 1f;
 
 		internal static void Advance(float step)
 		{
-			unscaledDeltaTime = step;
-			unscaledTime += step;
+			deltaTime = step;
+			time += step;
 			realtimeSinceStartup += step;
-			deltaTime = step * timeScale;
-			time += deltaTime;
-			timeSinceLevelLoad += deltaTime;
+			timeSinceLevelLoad += step;
 		}
-		internal static void Reset()
-		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0f;
-			timeScale = 1f;
-		}
+		internal static void Reset() => time = deltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0f;
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GameObject: active state, layer, tag, the component list (found by type or interface, children and parents too), Find.
+// Stand-in for UnityEngine.GameObject: active state, layer, tag, the component list (found by type or interface, children too).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -71,7 +71,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			var list = new List<T>();
@@ -83,25 +82,6 @@ namespace UnityEngine
 			if (!includeInactive && !go.activeInHierarchy) return;
 			list.AddRange(go.components.OfType<T>());
 			foreach (var child in go.tr.children) Collect(child.gameObject, includeInactive, list);
-		}
-
-		// Finds an active object by name, or by a path "a/b/c" (a leading '/' means a root object).
-		public static GameObject Find(string name)
-		{
-			if (string.IsNullOrEmpty(name)) return null;
-			var alive = EngineLoop.objects.Where(g => !g.destroyed && g.activeInHierarchy).ToArray();
-			if (!name.Contains('/')) return alive.FirstOrDefault(g => g.name == name);
-			bool rooted = name.StartsWith("/");
-			var parts = name.Trim('/').Split('/');
-			foreach (var g in alive)
-			{
-				var t = g.transform;
-				if (t.name != parts[parts.Length - 1]) continue;
-				int i = parts.Length - 2;
-				for (t = t.parent; i >= 0 && t != null && t.name == parts[i]; t = t.parent) i--;
-				if (i < 0 && (!rooted || t == null)) return g;
-			}
-			return null;
 		}
 	}
 }

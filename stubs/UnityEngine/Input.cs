@@ -8,7 +8,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -29,7 +28,7 @@ namespace UnityEngine
 		public static void SetTouch(Vector2 screenPosition, TouchPhase phase)
 		{
 			touchList.Clear();
-			touchList.Add(new Touch { fingerId = 0, position = screenPosition, phase = phase });
+			touchList.Add(new Touch { position = screenPosition, phase = phase });
 		}
 		public static void ClearTouches() => touchList.Clear();
 		public static void SetMouse(Vector3 position, bool pressed)

@@ -13,24 +13,23 @@ namespace UnityEngine.Networking
 
 	public class UnityWebRequestAsyncOperation : AsyncOperation
 	{
-		public UnityWebRequest webRequest { get; internal set; }
 	}
 
 	public class UnityWebRequest : IDisposable
 	{
 		public enum Result { InProgress, Success, ConnectionError }
 
-		public string url { get; set; }
+		readonly string url;
 		public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
 		public Result result { get; private set; } = Result.InProgress;
 		public string error { get; private set; }
 
-		public UnityWebRequest(string url) { this.url = url; }
+		UnityWebRequest(string url) { this.url = url; }
 		public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri);
 
 		public UnityWebRequestAsyncOperation SendWebRequest()
 		{
-			var op = new UnityWebRequestAsyncOperation { webRequest = this };
+			var op = new UnityWebRequestAsyncOperation();
 			byte[] data = ServerFiles.Read(url, out string err);
 			if (data != null) { downloadHandler.bytes_ = data; result = Result.Success; }
 			else { error = err; result = Result.ConnectionError; }

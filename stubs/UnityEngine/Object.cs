@@ -94,7 +94,6 @@ namespace UnityEngine
 			var st = src.transform;
 			go.transform.localPosition = st.localPosition;
 			go.transform.localRotation = st.localRotation;
-			go.transform.localScale = st.localScale;
 			foreach (var c in src.components)
 			{
 				if (c is Transform) continue;
@@ -148,10 +147,9 @@ namespace UnityEngine
 	// Stand-in for UnityEngine.ScriptableObject: a data asset made in code (CreateInstance).
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-		public static ScriptableObject CreateInstance(Type type)
+		public static T CreateInstance<T>() where T : ScriptableObject
 		{
-			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			var so = (T)Activator.CreateInstance(typeof(T), true);
 			EngineLoop.Send(so, "Awake");
 			EngineLoop.Send(so, "OnEnable");
 			return so;

@@ -1,5 +1,5 @@
 // Stand-in for Unity's 2D physics queries: Collider2D (box), Physics2D.OverlapPoint/Raycast over the enabled colliders
-// of active objects, RaycastHit2D, LayerMask with fixed layer names; and a plain 3D Physics.Raycast over box colliders.
+// of active objects, RaycastHit2D, LayerMask with fixed layer names; and the 3D Physics.Raycast, which finds no 3D collider here.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,13 +12,13 @@ namespace UnityEngine
 		internal virtual bool Contains(Vector2 p) => false;
 		// Distance along the ray to where it enters the collider, or -1.
 		internal virtual float Enter(Vector2 o, Vector2 d) => -1f;
-		internal Vector2 Center { get { var s = transform.lossyScale; return (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y); } }
+		internal Vector2 Center => (Vector2)transform.position + offset;
 	}
 
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size { get; set; } = Vector2.one;
-		Vector2 Half { get { var s = transform.lossyScale; return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2); } }
+		Vector2 Half => new Vector2(Math.Abs(size.x) / 2, Math.Abs(size.y) / 2);
 		internal override bool Contains(Vector2 p) { var c = Center; var h = Half; return Math.Abs(p.x - c.x) <= h.x && Math.Abs(p.y - c.y) <= h.y; }
 		internal override float Enter(Vector2 o, Vector2 d)
 		{
@@ -40,33 +40,26 @@ namespace UnityEngine
 	{
 		public Collider2D collider { get; internal set; }
 		public Transform transform => collider != null ? collider.transform : null;
-		public Vector2 point { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	public static class Physics2D
 	{
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-
-		static IEnumerable<Collider2D> Colliders(int layerMask) => EngineLoop.objects.ToArray()
-			.Where(g => !g.destroyed && g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
+		// Every layer but Ignore Raycast (2).
+		static IEnumerable<Collider2D> Colliders() => EngineLoop.objects.ToArray()
+			.Where(g => !g.destroyed && g.activeInHierarchy && g.layer != 2)
 			.SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled);
 
 		// Of several colliders at the point, the one nearest the camera (smallest z) is answered.
-		public static Collider2D OverlapPoint(Vector2 point) => OverlapPoint(point, DefaultRaycastLayers);
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask) =>
-			Colliders(layerMask).Where(c => c.Contains(point)).OrderBy(c => c.transform.position.z).FirstOrDefault();
+		public static Collider2D OverlapPoint(Vector2 point) =>
+			Colliders().Where(c => c.Contains(point)).OrderBy(c => c.transform.position.z).FirstOrDefault();
 
 		// A ray starting inside a collider hits it at distance 0.
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
 		{
 			var d = direction.normalized;
-			var best = Colliders(layerMask).Select(c => (c, t: c.Enter(origin, d))).Where(x => x.t >= 0 && x.t <= distance)
+			var best = Colliders().Select(c => (c, t: c.Enter(origin, d))).Where(x => x.t >= 0 && x.t <= distance)
 				.OrderBy(x => x.t).ThenBy(x => x.c.transform.position.z).FirstOrDefault();
-			if (best.c == null) return default;
-			return new RaycastHit2D { collider = best.c, point = origin + d * best.t, distance = best.t };
+			return new RaycastHit2D { collider = best.c };
 		}
 	}
 
@@ -79,66 +72,20 @@ namespace UnityEngine
 		public static int NameToLayer(string name) => string.IsNullOrEmpty(name) ? -1 : Array.IndexOf(names, name);
 	}
 
-	public class Collider : Behaviour { }
-
-	public class BoxCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = Vector3.one;
-	}
-
-	public struct Ray
-	{
-		public Vector3 origin { get; set; }
-		public Vector3 direction { get; set; }
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) => origin + direction * d;
-	}
+	// Nothing here has a 3D collider (the scenes use 2D ones), so a camera's ray carries nothing and hits nothing.
+	public struct Ray { }
 
 	public struct RaycastHit
 	{
-		public Collider collider { get; internal set; }
-		public Transform transform => collider != null ? collider.transform : null;
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
+		public Transform transform => null;
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray, out hit, maxDistance, DefaultRaycastLayers);
-		// The nearest enabled BoxCollider of an active object along the ray (boxes are axis-aligned in world space).
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 		{
 			hit = default;
-			float best = float.PositiveInfinity;
-			foreach (var g in EngineLoop.objects.ToArray())
-			{
-				if (g.destroyed || !g.activeInHierarchy || (layerMask & (1 << g.layer)) == 0) continue;
-				foreach (var b in g.components.OfType<BoxCollider>())
-				{
-					if (!b.enabled) continue;
-					var s = b.transform.lossyScale;
-					var c = b.transform.position + Vector3.Scale(b.center, s);
-					var h = new Vector3(Math.Abs(b.size.x * s.x), Math.Abs(b.size.y * s.y), Math.Abs(b.size.z * s.z)) / 2;
-					float t = Enter(ray, c - h, c + h);
-					if (t >= 0 && t <= maxDistance && t < best) { best = t; hit = new RaycastHit { collider = b, point = ray.GetPoint(t), distance = t }; }
-				}
-			}
-			return hit.collider != null;
-		}
-		static float Enter(Ray r, Vector3 lo, Vector3 hi)
-		{
-			float tmin = 0f, tmax = float.PositiveInfinity;
-			float[] o = { r.origin.x, r.origin.y, r.origin.z }, d = { r.direction.x, r.direction.y, r.direction.z }, l = { lo.x, lo.y, lo.z }, h = { hi.x, hi.y, hi.z };
-			for (int i = 0; i < 3; i++)
-			{
-				if (Math.Abs(d[i]) < 1e-9f) { if (o[i] < l[i] || o[i] > h[i]) return -1f; continue; }
-				float t1 = (l[i] - o[i]) / d[i], t2 = (h[i] - o[i]) / d[i];
-				tmin = Math.Max(tmin, Math.Min(t1, t2));
-				tmax = Math.Min(tmax, Math.Max(t1, t2));
-			}
-			return tmin <= tmax ? tmin : -1f;
+			return false;
 		}
 	}
 }

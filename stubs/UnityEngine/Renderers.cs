@@ -1,21 +1,15 @@
 // Stand-in for Unity's rendering and animation parts, which draw nothing here: Renderer/SpriteRenderer keep enabled, sprite, colour and
-// sorting; Sprite and Texture are named blanks; TextMesh keeps its text; Animator and Animation print the state played; ParticleSystem keeps its state.
+// sorting; Sprite and Texture2D are named blanks; TextMesh keeps its text; Animator and Animation print the state played; ParticleSystem keeps its state.
 namespace UnityEngine
 {
-	public class Texture : Object
-	{
-	}
-
-	public class Texture2D : Texture
+	public class Texture2D : Object
 	{
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 		Sprite() { }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture?.name ?? "", texture = texture, rect = rect };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture?.name ?? "" };
 	}
 
 	public class Renderer : Component

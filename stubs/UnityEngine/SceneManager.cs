@@ -40,7 +40,7 @@ namespace UnityEngine.SceneManagement
 				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
 				return;
 			}
-			if (!started) RunInitializers(RuntimeInitializeLoadType.BeforeSceneLoad);
+			if (!started) { started = true; RunInitializers(); }
 			foreach (var go in EngineLoop.RootObjects())
 				if (!go.keep) EngineLoop.DestroyNow(go);
 			activeName = name;
@@ -49,7 +49,6 @@ namespace UnityEngine.SceneManagement
 			try { build(); }
 			finally { EngineLoop.suspend--; }
 			foreach (var go in EngineLoop.RootObjects()) EngineLoop.RefreshTree(go);
-			if (!started) { started = true; RunInitializers(RuntimeInitializeLoadType.AfterSceneLoad); }
 		}
 
 		// The game's assemblies: those that use the engine, found from the loaded ones and what they reference.
@@ -70,7 +69,7 @@ namespace UnityEngine.SceneManagement
 			return seen.Values.Where(a => a != null);
 		}
 
-		static void RunInitializers(RuntimeInitializeLoadType when)
+		static void RunInitializers()
 		{
 			foreach (var asm in GameAssemblies())
 			{
@@ -79,8 +78,7 @@ namespace UnityEngine.SceneManagement
 				foreach (var t in types)
 					foreach (var m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						var a = m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>();
-						if (a == null || a.loadType != when || m.GetParameters().Length != 0) continue;
+						if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() == null || m.GetParameters().Length != 0) continue;
 						try { m.Invoke(null, null); }
 						catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
 					}
