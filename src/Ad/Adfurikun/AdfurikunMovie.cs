@@ -1,3 +1,4 @@
+// アドフリくん SDK の代わり（SDK がないので、ログを出して各段階をイベントで知らせるだけ）
 using System;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+// クルーの広告 SDK の代わり（SDK がないので、ログを出すだけ）
 using UnityEngine;
 
 namespace Ad.Crew

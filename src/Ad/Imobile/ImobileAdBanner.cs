@@ -1,3 +1,4 @@
+// アイモバイル SDK の代わり（SDK がないので、表示の有無を持ってログを出すだけ）
 using AdSettings.Imobile;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+// アイモバイル SDK の代わり（SDK がないので、ログを出すだけ）
 using UnityEngine;
 
 namespace Ad.Imobile

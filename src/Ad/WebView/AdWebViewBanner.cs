@@ -1,3 +1,4 @@
+// ウェブビュー広告のプラグインの代わり（ページは開かず、表示の有無を持ってログを出すだけ）
 using AdSettings.WebView;
 using UnityEngine;
 

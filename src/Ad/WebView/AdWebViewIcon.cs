@@ -1,3 +1,4 @@
+// ウェブビュー広告のプラグインの代わり（ページは開かず、ログを出すだけ）
 using AdSettings.WebView;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+// ザクス SDK の代わり（SDK がないので、受信を知らせ、表示の有無を持ってログを出すだけ）
 using AdSettings.Zucks;
 using System;
 using UnityEngine;
