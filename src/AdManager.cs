@@ -325,8 +325,6 @@ public partial class AdManager : Singleton<AdManager>
 
     private void RectangleSwitch()
     {
-        // Five has no case here and so reaches the default, creating a nend rectangle even though
-        // RectangleHide routes Five to FiveRectanHide.
         switch (RectangleType)
         {
             case AdRectangleType.Nend:
@@ -343,6 +341,9 @@ public partial class AdManager : Singleton<AdManager>
                 break;
             case AdRectangleType.Admob:
                 AdmobRectangleInit();
+                break;
+            case AdRectangleType.Five:
+                FiveRectanInit();
                 break;
             case AdRectangleType.Fluct:
                 break;
@@ -908,13 +909,12 @@ public partial class AdManager : Singleton<AdManager>
         }
         ibbanners.Clear();
 
-        // The rectangle views are destroyed, but this dictionary is not cleared, so it keeps
-        // references to destroyed objects.
         banner_t_pair = imobile_rectangles.ToList();
         for (int i = 0; i < banner_t_pair.Count; i++)
         {
             Destroy(banner_t_pair[i].Value.gameObject);
         }
+        imobile_rectangles.Clear();
     }
 
     protected void ImobileBannerInit(BannerPoint point)
@@ -1414,19 +1414,19 @@ public partial class AdManager : Singleton<AdManager>
         }
         ztbanners.Clear();
 
-        // The bottom and rectangle dictionaries are not cleared after destroying, so they still
-        // hold references to destroyed banners.
         banner_t_pair = zbbanners.ToList();
         for (int i = 0; i < banner_t_pair.Count; i++)
         {
             Destroy(banner_t_pair[i].Value.gameObject);
         }
+        zbbanners.Clear();
 
         banner_t_pair = zucks_rectangles.ToList();
         for (int i = 0; i < banner_t_pair.Count; i++)
         {
             Destroy(banner_t_pair[i].Value.gameObject);
         }
+        zucks_rectangles.Clear();
     }
 
     /// <summary>

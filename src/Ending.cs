@@ -33,9 +33,8 @@ public class Ending : MonoBehaviour
 
 		yield return CoroutineCommon.Wait (2f);
 		yield return textwindow.OnGameOutShow ("ed", "ed1");
-		// weed is used without a null check, so a missing clip throws here and the sequence stops.
 		AudioObject weed = AudioController.Play ("weed");
-		yield return CoroutineCommon.Wait	(weed.clipLength);
+		yield return CoroutineCommon.Wait	(weed != null ? weed.clipLength : 0f);
 		yield return textwindow.OnGameOutShow ("ed", "ed2");
 		yield return CoroutineCommon.Wait	(1f);
 		yield return textwindow.OnGameOutShow ("ed", "ed3");

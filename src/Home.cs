@@ -101,9 +101,17 @@ public class Home : MonoBehaviour
 
 	// 継ぎからダイアログ
 	public void OnDialogYes(){
+		if (CameraFade.IsActive || istap) {
+			return;
+		}
+		istap = true;
 		StartCoroutine (IOnButton ("Stage01", true));
 	}
 	public void OnDialogNo(){
+		if (CameraFade.IsActive || istap) {
+			return;
+		}
+		istap = true;
 		// キャラ切替
 		UI.CharaSwitch.Change();
 		StartCoroutine (IOnButton ("Stage01", true));
@@ -168,6 +176,10 @@ public class Home : MonoBehaviour
 	}
 
 	public void OnContinue(){
+		if (CameraFade.IsActive || istap) {
+			return;
+		}
+		istap = true;
 		StartCoroutine (IOnButton ("Stage01"));
 	}
 

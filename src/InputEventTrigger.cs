@@ -294,11 +294,11 @@ public class InputEventTrigger : MonoBehaviour
 			// レイヤー種別を検証
 			if (MyExtention.HasFlag (upobjlayers.value, val)) {
 				if (touch.phase == TouchPhase.Began) {
-					ButtonDown (hit.transform,touch.position);
+					ButtonDown (hit.transform,uptappoint);
 				} else if (touch.phase == TouchPhase.Moved) {
 					ButtonMove (hit.transform);
 				} else if (touch.phase == TouchPhase.Ended) {
-					ButtonUp(hit.transform,touch.position);
+					ButtonUp(hit.transform,uptappoint);
 				} else if (touch.phase == TouchPhase.Stationary) {
 					// 動かしていない
 					ButtonStay ();
@@ -356,6 +356,7 @@ public class InputEventTrigger : MonoBehaviour
 
 		TapEffect (TapEffectTiming.Release,touchpos);
 		// Releasing ends any drag or press tracking, even on objects without an event.
+		isdrag = false;
 		pre_dragevent = null;
 		pre_downevent = null;
 		EscapeSystem.IObjEvent ievent = other.gameObject.GetComponent<EscapeSystem.IObjEvent> ();

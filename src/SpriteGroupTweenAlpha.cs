@@ -37,12 +37,12 @@ public class SpriteGroupTweenAlpha : MonoBehaviour {
 	public float interval = 1;
 
 	void Update() {
-		// With a delay, the first Update sets delaytime to now + delay and then waits until now -
-		// delaytime exceeds delay, so e.g. delay 1 gives about 2 s before the tween starts.
+		// With a delay, the first Update sets delaytime to now and then waits until now -
+		// delaytime exceeds delay, so e.g. delay 1 gives about 1 s before the tween starts.
 		if (delay > 0) {
 			if (!isdelay) {
 				isdelay = true;
-				delaytime = Time.realtimeSinceStartup + delay;
+				delaytime = Time.realtimeSinceStartup;
 			}
 			float tmp = Time.realtimeSinceStartup - delaytime;
 			if (tmp <= delay) {
@@ -93,7 +93,7 @@ public class SpriteGroupTweenAlpha : MonoBehaviour {
 
 	public void ResetParam() {
 		isdelay = false;
-		// isstarted stays true here, so the start time is not re-taken on the next Play.
-		isstarted = true;
+		// The start time is taken again on the next Play.
+		isstarted = false;
 	}
 }

@@ -86,8 +86,8 @@ public class Stage03 : BaseGameManager
             return upbottle_lid.IsRender;
         };
 
-        // The password input lives in another scene root and may be absent; the null check here
-        // does not cover the later uses of uiinput.
+        // The password input lives in another scene root and may be absent, so every use of
+        // uiinput checks for it.
         uiinput = SceneMerge.GetSceneRootObject<UIInputUGUI>("OtherUI");
         if (uiinput != null)
         {
@@ -146,7 +146,8 @@ public class Stage03 : BaseGameManager
 
     protected override void OnMenu()
     {
-        uiinput.IsActive = false;
+        if (uiinput != null)
+            uiinput.IsActive = false;
         base.OnMenu();
     }
 
@@ -155,7 +156,7 @@ public class Stage03 : BaseGameManager
     /// </summary>
     public override void BgMovedEvent(string bgtag)
     {
-        if (uiinput.IsActive)
+        if (uiinput != null && uiinput.IsActive)
         {
             uiinput.IsActive = false;
         }
@@ -163,7 +164,7 @@ public class Stage03 : BaseGameManager
 
     void OnBgShow(string bgtag)
     {
-        if (uiinput.IsActive)
+        if (uiinput != null && uiinput.IsActive)
             uiinput.IsActive = false;
 
         // While this flag is true, CurveMirrorUpdate accumulates viewing time.
@@ -188,7 +189,7 @@ public class Stage03 : BaseGameManager
 
     protected override void ItemUpEvent(string itemuptag)
     {
-        if (uiinput.IsActive)
+        if (uiinput != null && uiinput.IsActive)
             uiinput.IsActive = false;
     }
 
@@ -361,7 +362,8 @@ public class Stage03 : BaseGameManager
         if (GetTextWindow.IsActive)
             GetTextWindow.OnClose_NoSound();
 
-        uiinput.IsActive = true;
+        if (uiinput != null)
+            uiinput.IsActive = true;
     }
 
     private void WatchWordCheck(string changed, string endedit)

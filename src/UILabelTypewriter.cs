@@ -23,6 +23,7 @@ public class UILabelTypewriter : MonoBehaviour
 
     public bool IsPlaying { get; private set; }
     bool isskip = false;
+    IEnumerator iplay;
 
     Collider2D coll2d;
     void Awake()
@@ -36,7 +37,8 @@ public class UILabelTypewriter : MonoBehaviour
     {
         if (IsPlaying) return;
         IsPlaying = true;
-        CoroutineCommon.Start(IPlay());
+        isskip = false;
+        CoroutineCommon.Start(iplay = IPlay());
     }
 
     private IEnumerator IPlay()
@@ -106,7 +108,7 @@ public class UILabelTypewriter : MonoBehaviour
         }
 
         if (!IsPlaying) return;
-        CoroutineCommon.Stop(IPlay());
+        CoroutineCommon.Stop(iplay);
         isskip = true;
         label.text = content;
         IsPlaying = false;

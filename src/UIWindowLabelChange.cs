@@ -15,8 +15,8 @@ public class UIWindowLabelChange : MonoBehaviour
     UITextWindowLabel label_nonechara;
 
     /// <summary>
-    /// Reading this moves text into the active label and hides the other one, so a mode switch
-    /// keeps the current line.
+    /// Reading this moves text from the other label, while that one is still shown, into the
+    /// active label and hides the other one, so a mode switch keeps the current line.
     /// </summary>
     public UI.UITextWindowLabel Label
     {
@@ -24,16 +24,22 @@ public class UIWindowLabelChange : MonoBehaviour
         {
             if(CharaSwitch.IsChara)
             {
-                label_chara.Label = label_nonechara.Label; ;
-                label_nonechara.Label = string.Empty;
+                if(label_nonechara.IsActive)
+                {
+                    label_chara.Label = label_nonechara.Label; ;
+                    label_nonechara.Label = string.Empty;
+                }
 
                 label_nonechara.IsActive = false;
                 return label_chara;
             }
             else
             {
-                label_nonechara.Label = label_chara.Label;
-                label_chara.Label = string.Empty;
+                if(label_chara.IsActive)
+                {
+                    label_nonechara.Label = label_chara.Label;
+                    label_chara.Label = string.Empty;
+                }
 
                 label_chara.IsActive = false;
                 return label_nonechara;

@@ -79,9 +79,11 @@ namespace UI
 
         public event Action OnShow;
         public event Action OnClose;
+        Ad.Extension.MovieEvent movieevent;
 
         void OnDestroy()
         {
+            AdInterstitial.OnMovieEvent -= movieevent;
             if (Singleton<AdInterstitial>.Instance != null) Singleton<AdInterstitial>.Instance.MovieDispose();
         }
 
@@ -93,13 +95,15 @@ namespace UI
 
             // Both a finished and a closed video reveal the current tab's text, so closing early
             // still unlocks it.
-            AdInterstitial.OnMovieEvent += (movietype, state, log) =>
+            AdInterstitial.OnMovieEvent -= movieevent;
+            movieevent = (movietype, state, log) =>
             {
                 if (state == Ad.Extension.MovieState.FINISH || state == Ad.Extension.MovieState.CLOSE)
                 {
                     MovieFinish();
                 }
             };
+            AdInterstitial.OnMovieEvent += movieevent;
 
             StartCoroutine(IDataDL());
         }

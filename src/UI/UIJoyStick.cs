@@ -70,6 +70,8 @@ namespace UI {
         {
             istouch = false;
             JoyStickInfo.localPosition = Vector3.zero;
+            Axis = Vector2.zero;
+            if (JoyStickEvent != null) JoyStickEvent(Axis);
         }
         #endregion
 

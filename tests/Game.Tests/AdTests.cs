@@ -145,6 +145,12 @@ namespace Game.Tests
 				Assert.Contains("ad 上段バナー: ImobileAdBanner", look);
 				Assert.Contains("ad 下段バナー: AdmobBanner", look);
 			}
+			using (new Settings(("rectanglemode", "five"))) {
+				string output = HostRun.Start("Stage01") + HostRun.Do("wait 5", "UI.UIHint.Show", "look");
+				Assert.Contains("FiveRectan-------------------->Show", output);
+				Assert.DoesNotContain("Nend------->Rectangle", output);	// no nend rectangle in its place
+				Assert.Contains("FiveRectan-------------------->Hide", HostRun.Do("UI.UIHint.Close"));
+			}
 		}
 
 		[Fact]

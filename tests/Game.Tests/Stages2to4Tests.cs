@@ -129,6 +129,16 @@ namespace Game.Tests
 			Assert.False(Session.GetBool("st3_password"));
 		}
 
+		[Fact]
+		public void Stage3MovesZoomsAndTalksWithoutThePasswordBox()
+		{
+			HostRun.Start("Stage03");
+			Commands.Find("OtherUI").name = "OtherUI (not in this scene)";	// the stage allows for a scene without the password root
+			string output = Do("wait 6;send;wait 1;UIToolBar.OnLeftArrow;wait 1;tap 男の子;UIToolBar.OnRightArrow;wait 1;tap カーブミラー;wait 0.5;close;UIToolBar.OnMenu");
+			Assert.DoesNotContain("Exception", output);
+			Assert.Equal(0f, CameraFade.Alpha);	// the moves' fades ran to their end
+		}
+
 		// Stage 4 up to the living room after the delivery, with the scissors and the vegetables from the parcel.
 		static void Parcel()
 		{

@@ -127,6 +127,8 @@ namespace Game.Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("ischara"));
 			Assert.True(Find("Chara_left").activeSelf);
 			Assert.Equal("麦茶ゲット", Line("LabelChara"));
+			Do("UITextWindow.SerifLabelChange");	// the label read again in the same mode keeps its line
+			Assert.Equal("麦茶ゲット", Line("LabelChara"));
 			Do("UICharaSwitchButton.OnHintSlider");
 			Assert.Equal(0, PlayerPrefs.GetInt("ischara"));
 			Assert.False(Find("Chara_left").activeSelf);

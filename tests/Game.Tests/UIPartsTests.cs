@@ -24,12 +24,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void JoystickKnobFollowsTheDragWithinItsRadiusAndReturns()
+		public void JoystickKnobFollowsTheDragWithinItsRadiusAndReturnsToZeroOnRelease()
 		{
 			HostRun.Start("Stage01");
 			HostRun.Do("wait 1");	// before the opening dialogue hides the bottom bar
 			var stick = HostRun.Find<UIJoyStick>("JoyStick");
 			stick.IsActive = true;	// nothing in the stages shows it
+			Vector2 sent = Vector2.zero;
+			stick.JoyStickEvent = axis => sent = axis;
 			HostRun.Do("UIJoyStick.JoyStickDown");
 			var knob = stick.JoyStickInfo;
 			var centre = UICamera.mainCamera.WorldToScreenPoint(stick.JoyStickBgInfo.position);
@@ -42,6 +44,7 @@ namespace Game.Tests
 			Assert.Equal(0.1f, stick.Axis.y, 2);
 			HostRun.Do("UIJoyStick.JoyStickUp", $"mouse {centre.x} {centre.y} up");
 			Assert.Equal(Vector3.zero, knob.localPosition);
+			Assert.Equal((Vector2.zero, Vector2.zero), (stick.Axis, sent));	// released: the stick stops what it drives
 		}
 
 		[Fact]
