@@ -231,7 +231,6 @@ public class AdInterstitial : Singleton<AdInterstitial> {
         InterstitialType = this.AdTypeCheck(adtype);
 
         //ステージセレクトフル
-        adtype = string.Empty;
         adtype = Act.ActData.GetString("stageselectfullmode");
         // The stage-select key is read regardless of IsJapan, so both regions share the same
         // stage-select network.

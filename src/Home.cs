@@ -20,7 +20,7 @@ public class Home : MonoBehaviour
 	IEnumerator Start ()
 	{
 		// クレアした場合はスプライト表示状態にする
-		if (PlayerPrefs.GetInt ("stage8_clear") == (int)1) {
+		if (PlayerPrefs.GetInt ("stage8_clear") == 1) {
 			for (int i = 0; i < bgcleareds.Count; i++) {
 				bgcleareds [i].enabled = true;
 			}
@@ -36,7 +36,7 @@ public class Home : MonoBehaviour
 		}
 		escape.Init ();
 		// BGM
-		if (PlayerPrefs.GetInt ("stage8_clear") != (int)1) {
+		if (PlayerPrefs.GetInt ("stage8_clear") != 1) {
 			AudioController.PlayMusic ("semi");
 		} else {
 			AudioController.PlayMusic ("semi_end");
@@ -47,8 +47,6 @@ public class Home : MonoBehaviour
 			// 表示するかの確認
 			bool isactpackage = actpackage.EnableDisplay();
 			if (isactpackage) {
-				// Declared but never read.
-				bool ispackage = false;
 				actpackage.LoadUniWebView();
 				// Gives the web view two seconds before the activity indicator is stopped.
 				yield return new WaitForSeconds(2f);
@@ -128,8 +126,7 @@ public class Home : MonoBehaviour
 	// 他の脱出ゲーム
 	public void OnOtherEscape(){
 		isotherescape = true;
-		string url = string.Empty;
-		url = "https://other-games.example/";
+		string url = "https://other-games.example/";
 
 		Application.OpenURL (url);
 	}

@@ -205,8 +205,7 @@ public class StageBehavior : MonoBehaviour {
 
 	public void BgShow(string leveltag, string stagetag) {
 		manager.BgMove(leveltag, stagetag);
-		var toolbarname = stagetag;
-		GetUI.ToolBar.SetLocation(toolbarname);
+		GetUI.ToolBar.SetLocation(stagetag);
 		BgMovedEvent(stagetag);
 		// Any open close-up is shut when the scene changes and the bottom bar is hidden.
 		if (manager.IsBgUp) {

@@ -26,7 +26,7 @@ public class UIWindowLabelChange : MonoBehaviour
             {
                 if(label_nonechara.IsActive)
                 {
-                    label_chara.Label = label_nonechara.Label; ;
+                    label_chara.Label = label_nonechara.Label;
                     label_nonechara.Label = string.Empty;
                 }
 

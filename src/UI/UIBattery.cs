@@ -69,7 +69,7 @@ namespace UI
                     batterylevel.color = Color.red;
 
                 // Level 73 gives a fill of 0.73.
-                batterylevel.fillAmount = (float)batteriinfo.level / 100f;
+                batterylevel.fillAmount = batteriinfo.level / 100f;
             }
         }
 

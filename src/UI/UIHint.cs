@@ -227,14 +227,12 @@ namespace UI
 
         AudioObject Sound_OK()
         {
-            AudioObject audio = null;
-            return audio;
+            return null;
         }
 
         AudioObject Sound_Close()
         {
-            AudioObject audio = null;
-            return audio;
+            return null;
         }
         #endregion
 

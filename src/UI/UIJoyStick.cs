@@ -114,8 +114,7 @@ namespace UI {
         {
             var sub_x = to.x - from.x;
             var sub_y = to.y - from.y;
-            var rad = Mathf.Atan2(sub_y, sub_x);
-            return rad;
+            return Mathf.Atan2(sub_y, sub_x);
         }
     } 
 }
