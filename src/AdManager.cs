@@ -784,13 +784,13 @@ public partial class AdManager : Singleton<AdManager>
         for (int i = 0; i < banners.Count; i++)
         {
             var banner = banners[i];
-            GameObject temp = new GameObject();
+            GameObject go = new GameObject();
             // The two-digit index ("d2") keeps the object names unique, for example
             // NendAdRectangle00 and NendAdRectangle01.
-            temp.name = AdExtensions.StringBuild("NendAdRectangle", i.ToString("d2"));
-            temp.transform.parent = transform;
-            temp.transform.position = Vector3.zero;
-            NendAdBanner view = temp.AddComponent<NendAdBanner>();
+            go.name = AdExtensions.StringBuild("NendAdRectangle", i.ToString("d2"));
+            go.transform.parent = transform;
+            go.transform.position = Vector3.zero;
+            NendAdBanner view = go.AddComponent<NendAdBanner>();
             view.SetSettings(banner);
 
             view.AdLoaded += OnNendFinishLoadRectangleAd;

@@ -220,9 +220,9 @@ public class InputEventTrigger : MonoBehaviour
 	private void MouseTap3D(Vector3 point){
 		// レイを生成し、どのオブジェクトに当たるのか検知する。
 		RaycastHit hit;
-		Ray CameraBgDrayleRay = upcamera.ScreenPointToRay (point);
+		Ray ray = upcamera.ScreenPointToRay (point);
 		// rayを飛ばし、オブジェクトを検知する。
-		bool istouch = Physics.Raycast (CameraBgDrayleRay, out hit, float.PositiveInfinity);
+		bool istouch = Physics.Raycast (ray, out hit, float.PositiveInfinity);
 		if (istouch) {
 			// レイヤー種別を検知
 			GameObject hitobj = hit.transform.gameObject;
@@ -283,9 +283,9 @@ public class InputEventTrigger : MonoBehaviour
 	private void DeviceTap3D(UnityEngine.Touch touch){
 		// レイを生成し、どのオブジェクトに当たるのか検知する。
 		RaycastHit hit;
-		Ray CameraBgDrayleRay = upcamera.ScreenPointToRay (touch.position);
+		Ray ray = upcamera.ScreenPointToRay (touch.position);
 		// rayを飛ばし、オブジェクトを検知する。
-		bool istouch = Physics.Raycast (CameraBgDrayleRay, out hit, float.PositiveInfinity);
+		bool istouch = Physics.Raycast (ray, out hit, float.PositiveInfinity);
 		if (istouch) {
 			// レイヤー種別を検知
 			GameObject hitobj = hit.transform.gameObject;

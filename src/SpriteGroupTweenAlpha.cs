@@ -44,8 +44,8 @@ public class SpriteGroupTweenAlpha : MonoBehaviour {
 				isdelay = true;
 				delaytime = Time.realtimeSinceStartup;
 			}
-			float tmp = Time.realtimeSinceStartup - delaytime;
-			if (tmp <= delay) {
+			float elapsed = Time.realtimeSinceStartup - delaytime;
+			if (elapsed <= delay) {
 				return;
 			}
 		}

@@ -427,20 +427,20 @@ public class Stage01 : BaseGameManager
 		Transform prevChopstick = table.chopstick_points[index].GetChild(0);
 		// Chopstick objects are named with their 1-based number, e.g. "3" maps to list index 2; a
 		// name that does not parse leaves 0 and nothing is returned.
-		int tempIndex = -1;
-		int.TryParse(prevChopstick.name, out tempIndex);
+		int chopstickIndex = -1;
+		int.TryParse(prevChopstick.name, out chopstickIndex);
 
 		//前の位置に配置していたおはしインデックス
-		if (tempIndex > 0)
+		if (chopstickIndex > 0)
 		{
 			// Converts the 1-based name to the list index.
-			tempIndex--;
+			chopstickIndex--;
 			//テーブルのおはしを非表示
-			table.chopsticks[tempIndex].IsRender = false;
+			table.chopsticks[chopstickIndex].IsRender = false;
 			//元の親オブジェクトに戻す
-			table.chopsticks[tempIndex].Parent = table.chopstick_points[index].parent;
+			table.chopsticks[chopstickIndex].Parent = table.chopstick_points[index].parent;
 			//ボタンを再び押せるようにする
-			GetItem.ItemTempGet(chopsticks[tempIndex], true);
+			GetItem.ItemTempGet(chopsticks[chopstickIndex], true);
 		}
 	}
 

@@ -132,9 +132,9 @@ namespace UI
             if (type.HasFlag(ArrowType.Right)) right.SetActive(false, isactive);
         }
 
-        public void IsCollActive(bool IsActive)
+        public void IsCollActive(bool isactive)
         {
-            for (int i = 0; i < colls.Count; i++) colls[i].enabled = IsActive;
+            for (int i = 0; i < colls.Count; i++) colls[i].enabled = isactive;
         }
     }
 }
