@@ -1,4 +1,4 @@
-// Issue 8: the ads, driven by the served settings file through the ad SDK stand-ins.
+// The ads, driven by the served settings file through the ad SDK stand-ins.
 using System;
 using System.Collections.Generic;
 using System.IO;

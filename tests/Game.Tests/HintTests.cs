@@ -1,4 +1,4 @@
-// Issue 9: the two hint panels of a stage scene (UIHint with its video-unlocked tabs, the sliding UIHintButton/UIHintView).
+// The two hint panels of a stage scene (UIHint with its video-unlocked tabs, the sliding UIHintButton/UIHintView).
 using Xunit;
 
 namespace Game.Tests

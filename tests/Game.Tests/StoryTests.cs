@@ -1,4 +1,4 @@
-// Issue 3's jobs: the opening, the ending, the result and the dialogue window, through the host.
+// The opening, the ending, the result and the dialogue window, through the host.
 using Xunit;
 using UnityEngine;
 using static Game.Tests.HostRun;

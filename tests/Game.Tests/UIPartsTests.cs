@@ -1,4 +1,4 @@
-// Issue 10: the remaining UI parts, each through the scene that holds it.
+// The remaining UI parts, each through the scene that holds it.
 using UI;
 using UnityEngine;
 using Xunit;
